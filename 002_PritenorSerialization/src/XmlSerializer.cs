@@ -1,0 +1,6 @@
+namespace Pritenor.Serialization
+{
+    public class XmlSerializer
+    {
+    }
+}

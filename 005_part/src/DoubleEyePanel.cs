@@ -1,0 +1,20 @@
+using System.Xml.Serialization;
+using Message;
+using global;
+using Pritenor.Net.NET35;
+using System.Security.Cryptography;
+using System.Net.Sockets;
+using EagleEye;
+using TriggerRoom;
+using UnityEngine;
+using UnityEngine.UI;
+
+    /// <summary>
+    /// Panel with no behaviour of its own. Demonstration1 shows and hides its GameObject.
+    /// </summary>
+    public class DoubleEyePanel : PanelBase
+    {
+
+
+
+    }
