@@ -1,7 +1,9 @@
 using System;
 using System.IO;
 using System.Reflection;
+using System.Linq;
 using System.Runtime.Serialization;
+using Pritenor.Serialization.Configuration;
 
 namespace Pritenor.Serialization
 {
@@ -67,6 +69,86 @@ namespace Pritenor.Serialization
             // No constructor or field initializer runs. Every field starts as zero or null, so
             // callers must set any state a constructor would normally set up.
             return (T)FormatterServices.GetUninitializedObject(typeof(T));
+        }
+    }
+}
+
+namespace Pritenor.Serialization
+{
+    /// <summary>
+    /// 按 [PacketMember] 序号顺序序列化类型T的字段和属性。
+    /// </summary>
+    /// <typeparam name="T">带有 PacketContract 定义的类型。</typeparam>
+    public class DynamicTypeSerializer<T> : TypeSerializer<T>
+    {
+        private readonly PacketMemberInfo[] members;
+        private readonly ITypeSerializer[] serializers;
+
+        public DynamicTypeSerializer()
+        {
+            members = (from m in typeof(T).GetMembers(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
+                       where m is FieldInfo || m is PropertyInfo
+                       let att = (PacketMemberAttribute)Attribute.GetCustomAttribute(m, typeof(PacketMemberAttribute))
+                       where att != null
+                       orderby att.Order
+                       select new PacketMemberInfo(m, att)).ToArray();
+            serializers = members.Select(m => CreateSerializer(m)).ToArray();
+        }
+
+        private static ITypeSerializer CreateSerializer(PacketMemberInfo info)
+        {
+            Type memberType = GetMemberType(info.Member);
+            if (memberType.IsEnum)
+                memberType = Enum.GetUnderlyingType(memberType);
+
+            ITypeSerializer serializer = TypeSerializerFactory.CreateMemberTypeSerializer(memberType) ?? TypeSerializerFactory.GetTypeSerializer(memberType);
+            if (serializer == null)
+                throw new SerializationException(string.Format("类型 {0} 的成员 {1} 不支持序列化。", typeof(T), info.Member.Name));
+
+            IConfigurable configurable = serializer as IConfigurable;
+            if (configurable != null && (info.Attribute.IsFixedLength || info.Attribute.MaxLength > 0))
+                configurable.Configuration = new ArrayMemberConfiguration { Configuration = info.Attribute };
+            return serializer;
+        }
+
+        private static Type GetMemberType(MemberInfo member)
+        {
+            FieldInfo field = member as FieldInfo;
+            return field != null ? field.FieldType : ((PropertyInfo)member).PropertyType;
+        }
+
+        public override void Serialize(Stream stream, T value)
+        {
+            // 空对象按未初始化的实例写入，与数组补位的做法一致。
+            object target = value == null ? DynamicTypeSerializer.CreateInstance<T>() : value;
+            for (int i = 0; i < members.Length; i++)
+            {
+                FieldInfo field = members[i].Member as FieldInfo;
+                object memberValue = field != null ? field.GetValue(target) : ((PropertyInfo)members[i].Member).GetValue(target, null);
+                Type memberType = GetMemberType(members[i].Member);
+                if (memberType.IsEnum)
+                    memberValue = Convert.ChangeType(memberValue, Enum.GetUnderlyingType(memberType));
+                serializers[i].Serialize(stream, memberValue);
+            }
+        }
+
+        public override T Deserialize(Stream stream)
+        {
+            // 值类型先装箱，成员才能写回同一个实例。
+            object target = DynamicTypeSerializer.CreateInstance<T>();
+            for (int i = 0; i < members.Length; i++)
+            {
+                object memberValue = serializers[i].Deserialize(stream);
+                Type memberType = GetMemberType(members[i].Member);
+                if (memberType.IsEnum)
+                    memberValue = Enum.ToObject(memberType, memberValue);
+                FieldInfo field = members[i].Member as FieldInfo;
+                if (field != null)
+                    field.SetValue(target, memberValue);
+                else
+                    ((PropertyInfo)members[i].Member).SetValue(target, memberValue, null);
+            }
+            return (T)target;
         }
     }
 }

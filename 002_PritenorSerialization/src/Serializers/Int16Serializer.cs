@@ -14,7 +14,7 @@ namespace Pritenor.Serialization.Serializers
 
         public override void Serialize(Stream stream, Int16 value)
         {
-            stream.Write(BitConverter.GetBytes(value), 0, 2);
+            Write(stream, value);
         }
 
         public override Int16 Deserialize(Stream stream)

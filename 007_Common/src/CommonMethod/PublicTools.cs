@@ -6,7 +6,6 @@ using System.Security.Cryptography;
 using System.Text;
 using Common.ParameterClass;
 using Commmon.Enum;
-using Import;//里面的常量
 
 
 namespace Common.CommonMethod

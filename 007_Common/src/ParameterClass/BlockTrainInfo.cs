@@ -1,4 +1,3 @@
-using Common.SocketPacketDefind;
 using System;
 using Pritenor.Serialization;
 

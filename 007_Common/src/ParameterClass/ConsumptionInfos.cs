@@ -1,4 +1,3 @@
-using Common.Consts;
 using System;
 using System.Collections.Generic;
 using System.Data;

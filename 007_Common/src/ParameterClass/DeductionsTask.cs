@@ -1,4 +1,3 @@
-using Common.Consts;
 using System;
 
 namespace Common.ParameterClass
