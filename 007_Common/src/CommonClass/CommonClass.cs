@@ -58,7 +58,7 @@ namespace Common.CommonClass
                 MailMessage m = new MailMessage();
                 string strEmail = "sender@mail.example"; // 登陆邮箱账户 
                 string strPwd = "<SMTP_AUTH_CODE>";  // 登陆邮箱授权码 
-                string strHost = "smtp.qq.com"; // 邮箱中的SMTP服务器
+                string strHost = Environment.GetEnvironmentVariable("SMTP_HOST") ?? "smtp.qq.com"; // 邮箱中的SMTP服务器 (SMTP_HOST points a run at another server)
                 //发件人地址
                 m.From = new MailAddress(strEmail);
                 //收件人地址，可以发送多个

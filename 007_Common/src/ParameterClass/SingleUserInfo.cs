@@ -396,11 +396,6 @@ namespace Common.ParameterClass
             info.LoginedClient = Convert.ToByte(userdr["LoginedClient"]);
             info.TaskTypes = Convert.ToByte(userdr["TaskTypes"]);
 
-            // This goes through the CurrentEye-mapped property, but CurrentEye is not yet read
-            // from the row here. At this point it still holds the enum's default value, so the
-            // clamp always acts on whichever copy that default selects. Out-of-range values are
-            // replaced by 3.
-            if (info.CutoffFrequencyLog2 < 1 || info.CutoffFrequencyLog2 > 8) info.CutoffFrequencyLog2 = 3;
             info.PipelineID = -1;
             info.currentTaskNum = 0;
             info.LatelyThreeTimesCFAVG = new List<int> { 70, 90, 80 };
@@ -568,6 +563,9 @@ namespace Common.ParameterClass
             {
                 info.TaskFourCount = info.TaskToComplateInfos[3].ErrorCount + info.TaskToComplateInfos[3].CorrectCount;
             }
+            // CurrentEye is settled now, so the clamp acts on the current eye's cutoff. Out-of-range
+            // values are replaced by 3.
+            if (info.CutoffFrequencyLog2 < 1 || info.CutoffFrequencyLog2 > 8) info.CutoffFrequencyLog2 = 3;
             // Only the copy for the current eye is filled. The other eye's day stays 0 in this
             // object.
             if (info.AmblyopiaSingleEyeType == AmblyopiaSingleEyeCountType.One || info.CurrentEye == CurrentEyeType.Left)
