@@ -24,7 +24,7 @@ namespace EagleEyeHelp
                 //密码  
                 string sendPassword = "YOUR_SMTP_PASSWORD";
                 //邮箱服务器地址  
-                string host = "smtp.qq.com";
+                string host = Environment.GetEnvironmentVariable("SMTP_HOST") ?? "smtp.qq.com";
                 //发送人的电子邮箱 (也可以另外设置昵称)  
                 Msg.From = new System.Net.Mail.MailAddress(sendMailAddress);
                 //收件人的电子邮箱   
