@@ -7,7 +7,7 @@ using System.Threading;
 using EagleEyeHelp;
 using Xunit;
 
-[Collection("aiosmtpd on port 25")]
+[Collection("SMTP")]
 public class EagleEyeHelpTests
 {
     [Fact]
