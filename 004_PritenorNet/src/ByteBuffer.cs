@@ -503,7 +503,8 @@ namespace Pritenor.Net
             // its high bit set ends in the exception below.
             for (int shift = 0; shift < 32; shift += 7)
             {
-                int b = ReadByte(index++);
+                // Bytes past Count have not arrived yet, so a varint cut short ends the stream.
+                int b = index < Count ? ReadByte(index++) : -1;
                 if (b == -1)
                     throw new EndOfStreamException();
                 // Each byte contributes its low 7 bits at the current shift. For example, 0xAC

@@ -313,9 +313,9 @@ namespace Pritenor.Net
 
             public void Process(SocketHandlerContext context, object message, ProcessingStage stage)
             {
-                // Only the OnBegin stage is handled; other stages and non-Socket messages are
+                // Only the Connection stage is handled; other stages and non-Socket messages are
                 // ignored without calling the next handler.
-                if (stage == ProcessingStage.OnBegin)
+                if (stage == ProcessingStage.Connection)
                 {
                     if (message is Socket)
                         base.Process(context, (Socket)message, stage);
