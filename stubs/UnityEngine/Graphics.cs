@@ -1,6 +1,6 @@
 // Stand-in for UnityEngine's rendering, animation, audio and 2D physics components: Camera (an
 // orthographic view), Animator, AudioSource/AudioClip, Texture2D (pixels kept in memory), Sprite,
-// Material/Shader (values kept in a dictionary), Renderer/SpriteRenderer, Collider2D/BoxCollider2D/
+// Material/Shader (values kept in a dictionary), Renderer/SpriteRenderer/MeshRenderer, Collider2D/BoxCollider2D/
 // Collision2D. Nothing is drawn or played; the state the scripts read back is kept.
 using System.Collections.Generic;
 using System.Linq;

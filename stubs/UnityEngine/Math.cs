@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine's math value types: Vector2, Vector3, Vector4, Quaternion, Color, Color32,
+// Stand-in for UnityEngine's math value types: Vector2, Vector3, Quaternion, Color, Color32,
 // Rect, Mathf and Random, with the members the game scripts use (real math).
 using System;
 
