@@ -1,4 +1,4 @@
-using global;
+using static global;
 using UnityEngine;
 using System.Collections.Generic;
 using System;

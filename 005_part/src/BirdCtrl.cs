@@ -2,11 +2,9 @@ using UnityEngine;
 using System.Collections;
 using UnityEngine.UI;
 using System.Collections.Generic;
-using global;
+using static global;
 using Message;
 using System;
-using InputSimulator;
-using com.tencent;
 
 public class BirdCtrl : GameBaseClass
 {

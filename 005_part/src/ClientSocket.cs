@@ -2,8 +2,6 @@ using UnityEngine;
 using System;
 using Pritenor.Net;
 using Pritenor.Net.Protobuf;
-using Pritenor.Net.Protobuf.RpcProtocol;
-using ProtoBuf;
 using Message;
 using Message.Message;
 

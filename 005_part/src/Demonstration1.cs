@@ -1,12 +1,9 @@
 using System.Collections.Generic;
 using System.Xml.Serialization;
 using Message;
-using global;
-using Pritenor.Net.NET35;
+using static global;
 using System.Security.Cryptography;
 using System.Net.Sockets;
-using EagleEye;
-using TriggerRoom;
 using UnityEngine;
 using UnityEngine.UI;
 

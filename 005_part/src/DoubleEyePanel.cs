@@ -1,11 +1,8 @@
 using System.Xml.Serialization;
 using Message;
-using global;
-using Pritenor.Net.NET35;
+using static global;
 using System.Security.Cryptography;
 using System.Net.Sockets;
-using EagleEye;
-using TriggerRoom;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -1,6 +1,6 @@
 using UnityEngine;
 using System.Collections;
-using General;
+using static General;
 using System.Collections.Generic;
 using System;
 using UnityEngine.UI;

@@ -5,8 +5,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
-using PriteNor.Net;
-using PriteNor.Serialization;
 
 enum GameState
 {
@@ -159,7 +157,7 @@ public class GameBaseClass : PanelBase
         global.Global.GlobalSC.HideGameAnimation();
         Message.Message.ClientRequestExit customMessage = new Message.Message.ClientRequestExit();
         customMessage.UserID = global.Global.PlayerInfo.UserInfos.uid;
-        customMessage.GameType = Commmon.Enum.GameType.SingleEye;
+        customMessage.GameType = Commmon.Enum.GameType.SigleEye;
         SocketHandle.Instance().SendData(customMessage);
 
         //在这个地方用做提示
@@ -328,17 +326,17 @@ public class GameBaseClass : PanelBase
         // Each error code shows a message whose button posts OnClickScene, which leads to Close.
         // Any code not listed counts as success and requests the bundle info.
         Message.Message.StartGameBack data=(cm as Message.Message.StartGameBack);
-        if (data.ErrorCode == Commmon.Enum.LoginEnum.AccountLogin)
+        if (data.ErrorCode == Commmon.Enum.LoginEnum.OnLine)
         {
             global.Global.GlobalSC.ShowMessage("您已经在线了，请关闭之前客户端", 0, true, () => { MsgManager.instance.PostMessage(MessageID.OnClickScene, null, null, null); });
             global.Global.GlobalSC.HideProgress();
         }
-        else if (data.ErrorCode == Commmon.Enum.LoginEnum.takeEnough)
+        else if (data.ErrorCode == Commmon.Enum.LoginEnum.NoTimes)
         {
             global.Global.GlobalSC.ShowMessage("您好，您次数不足请充值", 0, true, () => { MsgManager.instance.PostMessage(MessageID.OnClickScene, null, null, null); });
             global.Global.GlobalSC.HideProgress();
         }
-        else if (data.ErrorCode == Commmon.Enum.LoginEnum.False)
+        else if (data.ErrorCode == Commmon.Enum.LoginEnum.Fail)
         {
             global.Global.GlobalSC.ShowMessage("您好，您开始游戏失败", 0, true, () => { MsgManager.instance.PostMessage(MessageID.OnClickScene, null, null, null); });
             global.Global.GlobalSC.HideProgress();
@@ -386,7 +384,7 @@ public class GameBaseClass : PanelBase
             Debug.Log("断线连接模式");
             Message.Message.ClientRequestReconnect customMessage = new Message.Message.ClientRequestReconnect();
             customMessage.UserID = global.Global.PlayerInfo.UserInfos.uid;
-            customMessage.GameType = Commmon.Enum.GameType.SingleEye;
+            customMessage.GameType = Commmon.Enum.GameType.SigleEye;
             SocketHandle.Instance().SendData(customMessage);
             global.Global.GlobalSC.HideLoading();
         }

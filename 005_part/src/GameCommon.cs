@@ -1,3 +1,4 @@
+using Commmon.Enum;
 using UnityEngine;
 using UnityEngine.UI;
 

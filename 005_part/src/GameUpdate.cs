@@ -1,6 +1,6 @@
 using UnityEngine;
 using System.Collections;
-using global;
+using static global;
 using Pritenor.Net;
 using System.Diagnostics;
 

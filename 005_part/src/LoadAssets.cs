@@ -3,7 +3,7 @@ using UnityEngine.Networking;
 using System.Collections;
 using System.Collections.Generic;
 using System.Xml;
-using global;
+using static global;
 using System;
 
 public class LoadAssets

@@ -1,6 +1,6 @@
 using System.Collections;
 using System.Runtime.InteropServices;
-using @global;
+using static @global;
 using Monitorproperty;
 using ResolutionLibrary;
 using UnityEngine;

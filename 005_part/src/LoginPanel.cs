@@ -1,5 +1,5 @@
 using System;
-using @global;
+using static @global;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;

@@ -1,6 +1,6 @@
 using Commmon;
 using Commmon.Enum;
-using @global;
+using static @global;
 using Message;
 using Monitorproperty;
 using ResolutionLibrary;
@@ -632,7 +632,7 @@ public class MainPlaza : PanelBase
     /// </summary>
     private void PechargeFishingContinue()
     {
-        CurrentTaskButtonId = TaskButtonID.Fishing;
+        CurrentTaskButtonId = TaskButtonID.Four;
         Global.GlobalSC.ShowProgress("FishSceen", true, false);
         // isClickInvalid blocks all four game buttons for 0.5 s, until InitisClickInvalid clears
         // it by its Invoke name, so a double click cannot start a second load.
@@ -703,7 +703,7 @@ public class MainPlaza : PanelBase
     private void PechargePetVSContinue()
     {
         // CurrentTaskButtonId is set to Fishing for every game here.
-        CurrentTaskButtonId = TaskButtonID.Fishing;
+        CurrentTaskButtonId = TaskButtonID.Four;
         Global.GlobalSC.ShowProgress("PetVSPet", true, false);
         isClickInvalid = true;
         Invoke("InitisClickInvalid", 0.5f);
@@ -769,7 +769,7 @@ public class MainPlaza : PanelBase
     /// </summary>
     private void PechargePlainContinue()
     {
-        CurrentTaskButtonId = TaskButtonID.Fishing;
+        CurrentTaskButtonId = TaskButtonID.Four;
         Global.GlobalSC.ShowProgress("Whac-A-Mole", true, false);
         isClickInvalid = true;
         Invoke("InitisClickInvalid", 0.5f);
@@ -836,7 +836,7 @@ public class MainPlaza : PanelBase
     /// </summary>
     private void PechargeForestContinue()
     {
-        CurrentTaskButtonId = TaskButtonID.Fishing;
+        CurrentTaskButtonId = TaskButtonID.Four;
         Global.GlobalSC.ShowProgress("ForestSceen", true, false);
         isClickInvalid = true;
         Invoke("InitisClickInvalid", 0.5f);

@@ -1,4 +1,4 @@
-using global;
+using static global;
 using System;
 using UnityEngine;
 using UnityEngine.UI;

@@ -1,6 +1,6 @@
 using UnityEngine;
 using System;
-using General;
+using static General;
 using UnityEngine.UI;
 
     /// <summary>

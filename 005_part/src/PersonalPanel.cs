@@ -1,7 +1,7 @@
 using UnityEngine;
 using UnityEngine.UI;
 using System;
-using @global;
+using static @global;
 
 public class PersonalPanel : PanelBase
 {

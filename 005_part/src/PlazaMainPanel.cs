@@ -1,5 +1,5 @@
 using UnityEngine.UI;
-using global;
+using static global;
 using System.Runtime.InteropServices;
 using System;
 using UnityEngine;

@@ -1,7 +1,7 @@
 using System;
 using UnityEngine.UI;
 using UnityEngine;
-using global;
+using static global;
 
 
 /// <summary>

@@ -2,17 +2,11 @@ using UnityEngine;
 using UnityEngine.UI;
 using Pritenor.Serialization;
 using EagleEyeHelp;
-using eagleEye;
 using Message;
 using Common;
 using System.Net.Sockets;
-using DATA.Common;
 using System.Net;
-using proto.scene;
-using DATA;
-using HotUpdate;
 using System.Xml.Serialization;
-using Global;
 /// <summary>
 /// SOCKET击菜函数实例
 /// </summary>

@@ -1,6 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
-using global;
+using static global;
 using System;
 
 public class SomeAnimation : MonoBehaviour {

@@ -1,7 +1,7 @@
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.EventSystems;
-using global;
+using static global;
 using Monitorproperty;
 using ResolutionLibrary;
 using UnityEngine.SceneManagement;

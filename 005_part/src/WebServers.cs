@@ -7,11 +7,9 @@ using UnityEngine;
 using System.Security.Cryptography;
 using Newtonsoft.Json;
 using System.Linq;
-using @global;
+using static @global;
 using System.IO;
-using ResolutionSdk;
 using UnityEngine.Events;
-using MiniJSON;
 using UnityEngine.SceneManagement;
 
 public class WebServers : MonoBehaviour
@@ -130,7 +128,7 @@ public class WebServers : MonoBehaviour
     {
         if (content == string.Empty) yield break;
         string url = string.Empty;
-        url = "http://tts.baidu.com/text2audio?lan=zh&pid=101&ie=UTF-8&text=" + UrlEncode(content);
+        url = (Environment.GetEnvironmentVariable("EYE_TTS_URL") ?? "http://tts.baidu.com/text2audio") + "?lan=zh&pid=101&ie=UTF-8&text=" + UrlEncode(content);
         WWW w = new WWW(url);
         yield return w;
         if (w.error != null)

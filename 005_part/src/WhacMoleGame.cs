@@ -1,7 +1,7 @@
 using UnityEngine;
 using UnityEngine.UI;
 using System.Collections;
-using global;
+using static global;
 
 public class WhacMoleGame : GameBaseClass
 {

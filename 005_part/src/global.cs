@@ -1,9 +1,9 @@
+using Commmon.Enum;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.Events;
 using UnityEngine.EventSystems;
 using System;
-using Messge;
 using System.Collections.Generic;
 using EagleEyeHelp;
 using System.Linq;
@@ -75,12 +75,12 @@ public class General : MonoBehaviour
     /// <summary>
     /// 应用服务器的socket url
     /// </summary>
-    public readonly string socketServerUrl = "203.0.113.10";
+    public readonly string socketServerUrl = Environment.GetEnvironmentVariable("EYE_SOCKET_SERVER") ?? "203.0.113.10";
 
     /// <summary>
     /// 服务器主机url
     /// </summary>
-    public readonly string severURL = @"http://203.0.113.20:6061/api";
+    public readonly string severURL = Environment.GetEnvironmentVariable("EYE_SERVER_URL") ?? @"http://203.0.113.20:6061/api";
 
     /// <summary>
     /// 默认密码 - 单双屏
@@ -162,7 +162,7 @@ public class General : MonoBehaviour
     /// <summary>
     ///资源跳转URL
     /// </summary>
-    public readonly string assetBundleUrl = @"http://file.eyecloud.example/client/AssetInfo.xml";
+    public readonly string assetBundleUrl = Environment.GetEnvironmentVariable("EYE_ASSETBUNDLE_URL") ?? @"http://file.eyecloud.example/client/AssetInfo.xml";
 
     /// <summary>
     /// 更新URL

@@ -12,6 +12,9 @@ namespace Commmon.Enum
         NoThisTask = 4,//服务器无此任务
         Updata = 5,//APK更新或者其他的更新文件
         clientEndTreat = 6,//已经超出了整个治疗的时间期限
+        SeverMaintaining = 7,//服务器维护中
+        TaskComplete = 8,//此任务已在其他设备上完成
+        NoAuthority = 9,//今天不可在此版本中治疗
     }
 
     public enum DoubleType{
@@ -76,6 +79,7 @@ namespace Commmon.Enum
        CustomizedFunPC =6 ,//定制趣味版-Windows
        CustomizedFunAndroid = 7,//定制趣味版-Android
        CustomizedFuniOS =8 ,//定制趣味版-iOS  
+       OnlyLeft = 9,//单眼游戏客户端
    }
 
 
@@ -226,5 +230,24 @@ namespace Commmon.Enum
         SecondorderContrastRatio = 9,
     }
 
-   
+    /// <summary>
+    /// 单眼游戏关卡，数值即每日任务 utasks 中的编号
+    /// </summary>
+    public enum Level
+    {
+        Forest = 1,
+        Plain = 2,
+        PetVS = 3,
+        Fishing = 4,
+    }
+
+    /// <summary>
+    /// 设置面板从哪里打开
+    /// </summary>
+    public enum VoiceControlType
+    {
+        plaza,
+        Game,
+        StartingGame,
+    }
 }
