@@ -12,7 +12,7 @@ public class MsgDef
     public const int MSG_WEBHANDLE_FINISH = PLAZA_MsgIdentification.msg_Showbutterfly;
     public const int MSG_DESTORY_APPLICATION = PLAZA_MsgIdentification.msg_Exit;
     public const int MSG_WEBHANDLE_ERROR = PLAZA_MsgIdentification.msg_WebNetBad;
-    public const int MSG_WEBERR = PLAZA_MsgIdentification.msg_WebNetBad;
+    public const int MSG_WEBERR = 32;
     public const int MSG_MIMIMIZE = PLAZA_MsgIdentification.msg_Minimize;
     public const int MSG_BACK_UDOUBLEEYETASK = PLAZA_MsgIdentification.msg_BackUdoubleeyetaskChange;
 }
