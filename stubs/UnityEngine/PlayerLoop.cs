@@ -421,7 +421,7 @@ namespace UnityEngine
                 else if (c is InputField) parts.Add("input \"" + ((InputField)c).text + "\"");
                 else if (c is Toggle) parts.Add("toggle " + (((Toggle)c).isOn ? "on" : "off"));
                 else if (c is Slider) parts.Add("slider " + ((Slider)c).value);
-                else if (c is Selectable && !((Selectable)c).interactable) parts.Add("disabled");
+                else if (c is Selectable && (!((Selectable)c).interactable || !((Selectable)c).enabled)) parts.Add("disabled");
                 else if (c is Image && ((Image)c).sprite != null) parts.Add("image " + ((Image)c).sprite.name);
                 if (c is Button) parts.Add("button");
             }
