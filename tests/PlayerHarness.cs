@@ -19,7 +19,10 @@ public class PlayerHarness : IDisposable
     readonly Process server;
     public readonly int SocketPort;
 
-    public PlayerHarness()
+    public PlayerHarness() : this(null) { }
+
+    /// <summary>The server stand-in starts from the data file DATA (GAMESERVER_DATA) when given.</summary>
+    protected PlayerHarness(string data)
     {
         int httpPort = FreePort();
         SocketPort = FreePort();
@@ -28,6 +31,7 @@ public class PlayerHarness : IDisposable
             { UseShellExecute = false, RedirectStandardOutput = true };
         psi.EnvironmentVariables["GAMESERVER_HTTP_PORT"] = httpPort.ToString();
         psi.EnvironmentVariables["GAMESERVER_SOCKET_PORT"] = SocketPort.ToString();
+        if (data != null) psi.EnvironmentVariables["GAMESERVER_DATA"] = data;
         server = Process.Start(psi);
         server.OutputDataReceived += (s, e) => { };
         server.BeginOutputReadLine();
@@ -54,6 +58,7 @@ public class PlayerHarness : IDisposable
     {
         typeof(global).GetField("_global", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
         GlobalDef.isFirstLoad = true;
+        typeof(PlayerPrefs).GetField("values", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);  // read again from the file
         Quit = false;
         SceneManager.LoadScene("StartPageScene");
         Do("wait 0.5");

@@ -38,7 +38,17 @@ namespace UnityEngine
     public sealed class Animator : Behaviour
     {
         internal string state;
-        public void Play(string stateName) { state = stateName; }
+        // Set by the player's scene table: state -> the method its clip's animation event calls on the
+        // scripts of the animator's object when the state ends.
+        public static readonly Dictionary<string, string> Events = new Dictionary<string, string>();
+        public void Play(string stateName)
+        {
+            state = stateName;
+            string method;
+            if (Events.TryGetValue(stateName, out method))
+                foreach (MonoBehaviour mb in go.GetComponents<MonoBehaviour>())
+                    if (PlayerLoop.FindMethod(mb.GetType(), method, null, false) != null) mb.Invoke(method, 1f);
+        }
         public void Stop() { state = null; }
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) { return new AnimatorStateInfo(); }
     }

@@ -16,6 +16,7 @@
 //       sends them (down/up/click, begin/drag/end, InputField text with its events).
 //   PlayerLoop.Describe(GameObject)                  the texts/state shown for an object.
 //   Application.quitHook                             called by Application.Quit (default: exit).
+//   Animator.Events[state] = method                  the animation event a state's clip calls at its end.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -423,6 +424,7 @@ namespace UnityEngine
                 else if (c is Slider) parts.Add("slider " + ((Slider)c).value);
                 else if (c is Selectable && (!((Selectable)c).interactable || !((Selectable)c).enabled)) parts.Add("disabled");
                 else if (c is Image && ((Image)c).sprite != null) parts.Add("image " + ((Image)c).sprite.name);
+                else if (c is Animator && ((Animator)c).state != null) parts.Add("animation " + ((Animator)c).state);
                 if (c is Button) parts.Add("button");
             }
             return string.Join(", ", parts);

@@ -1,7 +1,8 @@
 // Stand-in for the client's Unity scenes: the scene table of the player. Each scene names its root
 // objects and their scripts; Builder fills every other Inspector field. What the table says beyond
 // that: which components a GameObject field carries where the code fetches one, the array lengths
-// the code indexes, the objects that start hidden, and the buttons the scene wires to a script.
+// the code indexes, the objects that start hidden, the animation events their clips call, and the
+// buttons the scene wires to a script.
 using System;
 using UnityEngine;
 using UnityEngine.EventSystems;
@@ -40,8 +41,16 @@ public static partial class Scenes
         Inside["StartPageMain.txt_AboutUsInduce"] = "obj_About";
         Inside["StartPageMain.btn_ProfessionPCDetail"] = "obj_More";
         Inside["StartPageMain.btn_FunDetail"] = "obj_More";
+        // The guide's page animations end in the event that records the page (AnimationEventCallBack).
+        Carry("StartPageMain.ani_NewGuidShow", typeof(AnimationEventCallBack));
+        string[] pages = { "PCLogoAnimation", "SingleTaskAnimation", "SingleTaskTipAnimation", "IntroducePageAnimation", "PetAndHarmAnimation", "CustomHelpAnimation" };
+        string[] ends = { "SetLoginPage", "SetSingleTaskPage", "SetSingleEyeTaskTipPage", "SetIntroducePage", "SetPetAndHarmPage", "SetCustomHelpPage" };
+        for (int i = 0; i < pages.Length; i++) Animator.Events[pages[i]] = ends[i];
+        // The platform switch turns the phone page off and the PC page (StartPageMain) on.
+        Empty.Add("PlaformControlPage.obj_PC");
+        PlaformControlPage platform = Root<PlaformControlPage>("PlaformControlPage");
         Root<EventSystem>("EventSystem");
-        Root<StartPageMain>("StartPageMain");
+        platform.obj_PC = Root<StartPageMain>("StartPageMain");
     }
 
     // The global canvas (message box, toast, settings, help, game HUD, progress, loading) and the
