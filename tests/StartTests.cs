@@ -108,6 +108,9 @@ public class StartTests : IClassFixture<PlayerHarness>
         player.Do("click GlobalDefSceen/obj_MessageBox/_btnOk");
         LogIn("player1", "wrong");
         Assert.True(player.WaitFor(() => player.Message() == "账号或密码错误"));
+        // The first box's hide animation gave way to the second's show: the message stays.
+        player.Do("wait 1");
+        Assert.Equal("账号或密码错误", player.Message());
         Assert.Null(player.Find("MainPlaza"));
     }
 

@@ -102,6 +102,17 @@ public class iTween : MonoBehaviour
 
     void Begin()
     {
+        // As iTween does on start: a running tween of the same kind on the object gives way to this
+        // one, unless their arguments are the same, when this one gives way.
+        foreach (iTween t in gameObject.GetComponents<iTween>())
+            if (t != this && t.started && t.enabled && t.kind == kind)
+            {
+                iTween loser = t.args.Count == args.Count && args.Keys.Cast<object>().All(k => t.args.Contains(k) && Equals(t.args[k], args[k])) ? this : t;
+                loser.enabled = false;
+                Destroy(loser);
+                if (loser == this) return;
+                break;
+            }
         started = true;
         from = Value;
         if (kind.StartsWith("punch") || kind.StartsWith("shake")) { amount = Given(Vector3.zero); to = from; }
