@@ -100,7 +100,7 @@ public class MainPlaza : PanelBase
 
     private GlodDiamondsTip glodDiamondsTip;
     /// <summary>显示小黄旗的方位</summary>
-    private Vector2[] GlodDiamondsTipPos = new Vector2[] { new Vector2(136f, 253f), new Vector2(415f, 253f) };
+    private Vector2[] GlodDiamondsTipPos = new Vector2[] { new Vector2(136f, 253f), new Vector2(415f, 253f), new Vector2(694f, 253f) };
     /// <summary>判断是否有绑定消费</summary>
     private bool[] IsbindConsume = new bool[4];
     /// <summary>杯子是否点亮</summary>
@@ -1061,7 +1061,7 @@ public class MainPlaza : PanelBase
     /// </summary>
     private void OnFragmentDiamondsIntroduce()
     {
-        img_GlodDiamondsTip.GetComponentInChildren<Text>().text = "视知觉训练：" + General.InstanceGeneralClasss.newTaskInfoData.taskinterestnumber + "次/天" + "\n" + "为了您的治疗效果，请距屏幕" + General.InstanceGeneralClasss.distance + "厘米使用";
+        img_GlodDiamondsTip.GetComponentInChildren<Text>(true).text = "视知觉训练：" + General.InstanceGeneralClasss.newTaskInfoData.taskinterestnumber + "次/天" + "\n" + "为了您的治疗效果，请距屏幕" + General.InstanceGeneralClasss.distance + "厘米使用";
         if (glodDiamondsTip == GlodDiamondsTip.FragmentDiamonds && img_GlodDiamondsTip.gameObject.activeSelf)
         {
             GlodDiamondsTipHide();
@@ -1078,9 +1078,9 @@ public class MainPlaza : PanelBase
     private void OnDiamondsIntroduce()
     {
         // This text is overwritten on the next line, so the tip shows the quota and distance text.
-        img_GlodDiamondsTip.GetComponentInChildren<Text>().text = "每天的治疗都会消耗钻石，但每天最多消耗一颗。购买疗程时即可获得相应数量的钻石";
+        img_GlodDiamondsTip.GetComponentInChildren<Text>(true).text = "每天的治疗都会消耗钻石，但每天最多消耗一颗。购买疗程时即可获得相应数量的钻石";
 
-        img_GlodDiamondsTip.GetComponentInChildren<Text>().text = "视知觉训练：" + General.InstanceGeneralClasss.newTaskInfoData.taskinterestnumber + "次/天" + "\n" + "为了您的治疗效果，请距屏幕" + General.InstanceGeneralClasss.distance + "厘米使用";
+        img_GlodDiamondsTip.GetComponentInChildren<Text>(true).text = "视知觉训练：" + General.InstanceGeneralClasss.newTaskInfoData.taskinterestnumber + "次/天" + "\n" + "为了您的治疗效果，请距屏幕" + General.InstanceGeneralClasss.distance + "厘米使用";
         if (glodDiamondsTip == GlodDiamondsTip.Diamonds && img_GlodDiamondsTip.gameObject.activeSelf)
         {
             GlodDiamondsTipHide();
@@ -1096,7 +1096,7 @@ public class MainPlaza : PanelBase
     /// </summary>
     private void OnGlodIntroduce()
     {
-        img_GlodDiamondsTip.GetComponentInChildren<Text>().text = "可以使用金币到宠物小屋升级宠物,也可以用到铁匠铺升级道具。在寂静森林等各个场景中完成任务均可获得金币";
+        img_GlodDiamondsTip.GetComponentInChildren<Text>(true).text = "可以使用金币到宠物小屋升级宠物,也可以用到铁匠铺升级道具。在寂静森林等各个场景中完成任务均可获得金币";
         // GlodDiamondsTip value 0 is treated as Glod, and the Glod tip position is
         // GlodDiamondsTipPos[0].
         if (glodDiamondsTip == 0 && img_GlodDiamondsTip.gameObject.activeSelf)
@@ -1244,8 +1244,7 @@ public class MainPlaza : PanelBase
     {
         img_GlodDiamondsTip.gameObject.SetActive(true);
         img_GlodDiamondsTip.gameObject.transform.localScale = new Vector3(1f, 1f, 1f);
-        // The enum value indexes a two-entry position array, so GlodDiamondsTip values above 1
-        // would throw here.
+        // The enum value indexes the position array: one entry for each GlodDiamondsTip.
         img_GlodDiamondsTip.GetComponent<RectTransform>().anchoredPosition = GlodDiamondsTipPos[(int)glodDiamondsTip];
         iTween.ScaleFrom(img_GlodDiamondsTip.gameObject, iTween.Hash("y", 0f, "time", General.InstanceGeneralClasss.ITweenScaleTime, "easetype", iTween.EaseType.easeOutBack));
     }

@@ -115,7 +115,7 @@ public class VoiceControl : PanelBase {
     //返回大厅按钮
     void OnBackPalza()
     {
-        MsgManager.instance.PostMessage( PLAZA_MsgIdentification.msg_ReturnPlaza);
+        MsgManager.instance.PostMessage( PLAZA_MsgIdentification.msg_ReturnPlaza, false);
         Hide();
     }
     //返回登陆按钮

@@ -144,8 +144,9 @@ namespace GameServer
                     return phone == null ? Reply(NotFound, null, "没有此型号") : Reply(Ok, phone, "成功");
             }
             // Every other call carries the auth_code that login issued, in the header auth_code.
+            // A refused update's data says it was not made, as an update's reply does.
             if (authCode == null || !Logins.TryGetValue(authCode, out account))
-                return Reply(NoAuth, null, "登录已失效，请重新登录");
+                return Reply(NoAuth, method.EndsWith(".update") ? (JToken)false : null, "登录已失效，请重新登录");
             switch (method)
             {
                 case "core.oneeyetask.byself.get":

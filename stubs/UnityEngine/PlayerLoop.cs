@@ -424,6 +424,7 @@ namespace UnityEngine
                 else if (c is Selectable && (!((Selectable)c).interactable || !((Selectable)c).enabled)) parts.Add("disabled");
                 else if (c is Image && ((Image)c).sprite != null) parts.Add("image " + ((Image)c).sprite.name);
                 if (c is Button) parts.Add("button");
+                if (c is Image && ((Image)c).fillAmount < 1f) parts.Add("fill " + ((Image)c).fillAmount.ToString("0.###", System.Globalization.CultureInfo.InvariantCulture));
             }
             return string.Join(", ", parts);
         }

@@ -141,7 +141,7 @@ namespace UnityEngine.UI
         public void OnPointerClick(PointerEventData eventData) { if (Usable) isOn = !isOn; }
     }
 
-    public class Slider : Selectable
+    public class Slider : Selectable, IDragHandler
     {
         public class SliderEvent : UnityEvent<float> { }
         public SliderEvent onValueChanged = new SliderEvent();
@@ -151,6 +151,11 @@ namespace UnityEngine.UI
         {
             get { return v; }
             set { float c = Mathf.Clamp(value, minValue, maxValue); if (c != v) { v = c; onValueChanged.Invoke(v); } }
+        }
+        // Dragging the handle across the slider's width runs through the whole range.
+        public void OnDrag(PointerEventData eventData)
+        {
+            if (Usable) value += eventData.delta.x / ((RectTransform)transform).rect.width * (maxValue - minValue);
         }
     }
 

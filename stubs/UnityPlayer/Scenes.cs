@@ -73,6 +73,7 @@ public static partial class Scenes
         Root<SocketHandle>("SocketHandle");
         Root<GameSocketHandle>("GameSocketHandle");
         Root<GlobalDefSceen>("GlobalDefSceen");
+        GlobalDefSceenPanels();  // the settings and help panels as the plaza uses them (ScenesPlaza.cs)
     }
 
     static void LoginScene()
