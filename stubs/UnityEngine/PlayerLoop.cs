@@ -426,6 +426,7 @@ namespace UnityEngine
                 else if (c is Image && ((Image)c).sprite != null) parts.Add("image " + ((Image)c).sprite.name);
                 else if (c is Animator && ((Animator)c).state != null) parts.Add("animation " + ((Animator)c).state);
                 if (c is Button) parts.Add("button");
+                if (c is Image && ((Image)c).fillAmount < 1f) parts.Add("fill " + ((Image)c).fillAmount.ToString("0.###", System.Globalization.CultureInfo.InvariantCulture));
             }
             return string.Join(", ", parts);
         }
