@@ -82,7 +82,7 @@ public class ClientTests
     [Fact]
     public void SocketHandleConnectsAndReceivesAMessageThroughTheCodec()
     {
-        int port = FreePort();
+        int port = PlayerHarness.FreePort();
         var server = new SocketServer(port);
         server.RegisterHandler(new DelimitedPacketCodecHandler());
         server.RegisterIncomingMessageHandler<SingleEyeStartGame>((context, request) =>
@@ -133,14 +133,5 @@ public class ClientTests
             Thread.Sleep(10);
         }
         Assert.True(done());
-    }
-
-    static int FreePort()
-    {
-        var listener = new TcpListener(IPAddress.Loopback, 0);
-        listener.Start();
-        int port = ((IPEndPoint)listener.LocalEndpoint).Port;
-        listener.Stop();
-        return port;
     }
 }

@@ -14,15 +14,6 @@ using Xunit;
 
 public class NetTests
 {
-    static int FreePort()
-    {
-        var l = new TcpListener(IPAddress.Loopback, 0);
-        l.Start();
-        int port = ((IPEndPoint)l.LocalEndpoint).Port;
-        l.Stop();
-        return port;
-    }
-
     // A server on 127.0.0.1 that answers each SingleEyeStartGame with a StartGameBack naming its account.
     static SocketServer StartServer(int port, BlockingCollection<CustomMessage> received)
     {
@@ -59,7 +50,7 @@ public class NetTests
     [Fact]
     public void ClientSendsAndServerRepliesInOrderOverLoopback()
     {
-        int port = FreePort();
+        int port = PlayerHarness.FreePort();
         var atServer = new BlockingCollection<CustomMessage>();
         var server = StartServer(port, atServer);
         var serverEnded = new ManualResetEventSlim();
@@ -103,7 +94,7 @@ public class NetTests
     [Fact]
     public void ServerReadsSplitAndJoinedFramesAndDropsUnknownCodes()
     {
-        int port = FreePort();
+        int port = PlayerHarness.FreePort();
         var received = new BlockingCollection<CustomMessage>();
         var server = StartServer(port, received);
         try
