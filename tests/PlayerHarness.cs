@@ -16,10 +16,13 @@ using UnityEngine.SceneManagement;
 public class PlayerHarness : IDisposable
 {
     static bool registered;
-    readonly Process server;
+    protected readonly Process server;
     public readonly int SocketPort;
 
-    public PlayerHarness()
+    public PlayerHarness() : this(null) { }
+
+    /// <summary>Runs the server on the given seed data file (null: its own).</summary>
+    protected PlayerHarness(string data)
     {
         int httpPort = FreePort();
         SocketPort = FreePort();
@@ -28,6 +31,7 @@ public class PlayerHarness : IDisposable
             { UseShellExecute = false, RedirectStandardOutput = true };
         psi.EnvironmentVariables["GAMESERVER_HTTP_PORT"] = httpPort.ToString();
         psi.EnvironmentVariables["GAMESERVER_SOCKET_PORT"] = SocketPort.ToString();
+        if (data != null) psi.EnvironmentVariables["GAMESERVER_DATA"] = data;
         server = Process.Start(psi);
         server.OutputDataReceived += (s, e) => { };
         server.BeginOutputReadLine();
@@ -54,6 +58,7 @@ public class PlayerHarness : IDisposable
     {
         typeof(global).GetField("_global", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
         GlobalDef.isFirstLoad = true;
+        ((System.Collections.IDictionary)typeof(ClientEvent).GetField("_listeners", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(ClientEvent.instance)).Clear();
         Quit = false;
         SceneManager.LoadScene("StartPageScene");
         Do("wait 0.5");

@@ -125,6 +125,7 @@ public class GameCommon : MonoBehaviour
     /// </summary>
     public void ShowPetTip(bool isSuccess)
     {
+        img_TipPet.gameObject.SetActive(true);
         if (isSuccess)
         {
             img_TipPet.gameObject.GetComponentInChildren<Text>().text = this.PetSuccessTip[General.InstanceGeneralClasss.GetRandomObject().Next(0, PetSuccessTip.Length)];

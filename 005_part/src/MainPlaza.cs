@@ -702,8 +702,7 @@ public class MainPlaza : PanelBase
     /// </summary>
     private void PechargePetVSContinue()
     {
-        // CurrentTaskButtonId is set to Fishing for every game here.
-        CurrentTaskButtonId = TaskButtonID.Four;
+        CurrentTaskButtonId = TaskButtonID.Three;
         Global.GlobalSC.ShowProgress("PetVSPet", true, false);
         isClickInvalid = true;
         Invoke("InitisClickInvalid", 0.5f);
@@ -769,7 +768,7 @@ public class MainPlaza : PanelBase
     /// </summary>
     private void PechargePlainContinue()
     {
-        CurrentTaskButtonId = TaskButtonID.Four;
+        CurrentTaskButtonId = TaskButtonID.Two;
         Global.GlobalSC.ShowProgress("Whac-A-Mole", true, false);
         isClickInvalid = true;
         Invoke("InitisClickInvalid", 0.5f);
@@ -836,7 +835,7 @@ public class MainPlaza : PanelBase
     /// </summary>
     private void PechargeForestContinue()
     {
-        CurrentTaskButtonId = TaskButtonID.Four;
+        CurrentTaskButtonId = TaskButtonID.One;
         Global.GlobalSC.ShowProgress("ForestSceen", true, false);
         isClickInvalid = true;
         Invoke("InitisClickInvalid", 0.5f);

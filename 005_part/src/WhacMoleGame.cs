@@ -213,7 +213,7 @@ public class WhacMoleGame : GameBaseClass
         if (choseRightTimer == 100)
         {
             choseRightTimer = 0;
-            int _petTypeIndex = UnityEngine.Random.Range(Global.PlayerInfo.pet.Count, ResourcesManage.Instance().sp_AllEgg.Length);
+            int _petTypeIndex = Global.PlayerInfo.pet.Count;
             // The pet is added as soon as the egg appears, whether or not it is hit.
             Global.PlayerInfo.pet.Add(new Pet(Global.PlayerInfo.pet.Count, 0, 1));
             rect_Squirrel.GetChild(0).GetChild(0).GetComponent<Image>().sprite = ResourcesManage.Instance().sp_AllEgg[_petTypeIndex];

@@ -138,6 +138,9 @@ namespace GameServer
                 return new ClientRequestReconnectBack { Error = Result.Fail };
             play.Session = session;
             session.UserToken = play;
+            // The image sent last may have gone with the old line: the result the client sends again
+            // on resuming asks for a new one and is not counted twice.
+            play.Waiting = false;
             return new ClientRequestReconnectBack { Error = Result.Success };
         }
     }

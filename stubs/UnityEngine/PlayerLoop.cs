@@ -333,7 +333,7 @@ namespace UnityEngine
                 IEnumerator top = co.stack.Peek();
                 bool more;
                 try { more = top.MoveNext(); }
-                catch (Exception e) { Debug.LogException(e); more = false; co.stack.Clear(); }
+                catch (Exception e) { Debug.LogException(e); more = false; while (co.stack.Count > 1) co.stack.Pop(); }
                 if (co.done) return;
                 if (!more)
                 {

@@ -4,6 +4,7 @@
 //   type PATH TEXT        type TEXT into the input field at PATH
 //   key KEYCODE           press a key for one frame (a UnityEngine.KeyCode name, e.g. Escape)
 //   drag PATH DX DY       drag the object at PATH by DX, DY pixels
+//   axis NAME VALUE       tilt the joystick axis NAME (e.g. X axis) to VALUE (-1..1) for one frame
 //   wait SECONDS          let the game run for SECONDS
 //   show                  print the active objects with their texts
 //   quit                  end the player (also at the end of the input)
@@ -79,6 +80,10 @@ public static class Program
                 string[] d = rest.Split(' ');
                 Find(d[0], go => PlayerLoop.Drag(go, Number(d[1]), Number(d[2])));
                 break;
+            case "axis":
+                int last = rest.LastIndexOf(' ');
+                Input.SimulateAxis(rest.Substring(0, last), Number(rest.Substring(last + 1)));
+                break;
             case "wait":
                 DateTime until = DateTime.Now.AddSeconds(Number(rest));
                 while (DateTime.Now < until) Frame();
@@ -96,7 +101,7 @@ public static class Program
                 Application.Quit();
                 break;
             default:
-                Console.WriteLine("commands: click PATH, type PATH TEXT, key KEYCODE, drag PATH DX DY, wait SECONDS, show, quit");
+                Console.WriteLine("commands: click PATH, type PATH TEXT, key KEYCODE, drag PATH DX DY, axis NAME VALUE, wait SECONDS, show, quit");
                 break;
         }
     }

@@ -48,6 +48,7 @@ public static partial class Scenes
     // objects that live for the whole run: General, WebServers, GameUpdate and the game socket.
     static void GlobalDefSceen()
     {
+        Games();
         Panel("GlobalDefSceen.obj_MessageBox", typeof(MessagePanel));
         Panel("GlobalDefSceen.obj_Toast", typeof(ToastPanel));
         Panel("GlobalDefSceen.obj_Set", typeof(VoiceControl));
@@ -73,6 +74,14 @@ public static partial class Scenes
         Root<SocketHandle>("SocketHandle");
         Root<GameSocketHandle>("GameSocketHandle");
         Root<GlobalDefSceen>("GlobalDefSceen");
+    }
+
+    // What the game scenes use of the global canvas: the birds of the game animation, and the
+    // joystick's axes, read for every scene.
+    static void Games()
+    {
+        Lengths["GameAnimationPanel.img_Birds"] = 3;
+        Root<JoySticksController>("JoySticksController");
     }
 
     static void LoginScene()

@@ -17,6 +17,11 @@ public static partial class Scenes
         Panel("MainPlaza.obj_PetRoom", typeof(PetRoomPanel));
         Panel("MainPlaza.obj_Smithy", typeof(SmithyPanel));
         Panel("MainPlaza.obj_Book", typeof(BookPanel));
+        // The games' sprites: three a pet, seven pets; one hammer a level; the demonstration's pictures.
+        Lengths["ResourcesManage.sp_AllPetsSprite"] = 21;
+        Lengths["ResourcesManage.sp_AllEgg"] = 7;
+        Lengths["ResourcesManage.sp_AllHammer"] = 3;
+        Lengths["ResourcesManage.sp_AllDemonstration"] = 27;
         Root<ResourcesManage>("ResourcesManage");
         Root<PlazaMainPanel>("PlazaMainPanel");
         Root<MainPlaza>("MainPlaza");
