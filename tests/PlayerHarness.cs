@@ -16,7 +16,7 @@ using UnityEngine.SceneManagement;
 public class PlayerHarness : IDisposable
 {
     static bool registered;
-    readonly Process server;
+    protected readonly Process server;
     public readonly int SocketPort;
 
     public PlayerHarness() : this(null) { }
@@ -59,6 +59,7 @@ public class PlayerHarness : IDisposable
         typeof(global).GetField("_global", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
         GlobalDef.isFirstLoad = true;
         typeof(PlayerPrefs).GetField("values", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);  // read again from the file
+        ((System.Collections.IDictionary)typeof(ClientEvent).GetField("_listeners", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(ClientEvent.instance)).Clear();
         Quit = false;
         SceneManager.LoadScene("StartPageScene");
         Do("wait 0.5");

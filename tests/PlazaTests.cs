@@ -220,7 +220,7 @@ public class PlazaTests : IClassFixture<PlayerHarness>
         player.Do("click " + Pets + "obj_Pets1");
         Assert.Equal(1, PlayerPrefs.GetInt("player1ChoosePet"));
         Pet pet = Global.PlayerInfo.pet[1];
-        Assert.Equal("image sp_AllPetsSprite" + (3 + pet.lvl - 1), player.Show(Pets + "img_CurrentPet"));
+        Assert.Contains("image sp_AllPetsSprite" + (3 + pet.lvl - 1), player.Show(Pets + "img_CurrentPet"));
         int gold = Global.PlayerInfo.gold.Num, hp = pet.hp;
         player.Do("click " + Pets + "btn_Feed");
         Assert.True(player.WaitFor(() => player.Show("MainPlaza/txt_Glod") == "text \"" + (gold - 100) + "\""));

@@ -50,6 +50,7 @@ public static partial class Scenes
         foreach (string sprites in new[] { "sp_allPetsName", "sp_allPetsName2", "sp_AllEgg", "sp_AllPetName" })
             Lengths["ResourcesManage." + sprites] = 7;
         Lengths["ResourcesManage.sp_AllPetsSprite"] = 21;
+        Lengths["ResourcesManage.sp_AllDemonstration"] = 27;
         foreach (string sprites in new[] { "sp_AllHammer", "sp_AllGun", "sp_AllBow" })
             Lengths["ResourcesManage." + sprites] = 3;
 
