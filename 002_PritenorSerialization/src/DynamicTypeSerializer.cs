@@ -82,6 +82,7 @@ namespace Pritenor.Serialization
     public class DynamicTypeSerializer<T> : TypeSerializer<T>
     {
         private readonly PacketMemberInfo[] members;
+        private readonly Type[] memberTypes;
         private readonly ITypeSerializer[] serializers;
 
         public DynamicTypeSerializer()
@@ -92,12 +93,12 @@ namespace Pritenor.Serialization
                        where att != null
                        orderby att.Order
                        select new PacketMemberInfo(m, att)).ToArray();
-            serializers = members.Select(m => CreateSerializer(m)).ToArray();
+            memberTypes = members.Select(m => GetMemberType(m.Member)).ToArray();
+            serializers = members.Select((m, i) => CreateSerializer(m, memberTypes[i])).ToArray();
         }
 
-        private static ITypeSerializer CreateSerializer(PacketMemberInfo info)
+        private static ITypeSerializer CreateSerializer(PacketMemberInfo info, Type memberType)
         {
-            Type memberType = GetMemberType(info.Member);
             if (memberType.IsEnum)
                 memberType = Enum.GetUnderlyingType(memberType);
 
@@ -125,9 +126,8 @@ namespace Pritenor.Serialization
             {
                 FieldInfo field = members[i].Member as FieldInfo;
                 object memberValue = field != null ? field.GetValue(target) : ((PropertyInfo)members[i].Member).GetValue(target, null);
-                Type memberType = GetMemberType(members[i].Member);
-                if (memberType.IsEnum)
-                    memberValue = Convert.ChangeType(memberValue, Enum.GetUnderlyingType(memberType));
+                if (memberTypes[i].IsEnum)
+                    memberValue = Convert.ChangeType(memberValue, Enum.GetUnderlyingType(memberTypes[i]));
                 serializers[i].Serialize(stream, memberValue);
             }
         }
@@ -139,9 +139,8 @@ namespace Pritenor.Serialization
             for (int i = 0; i < members.Length; i++)
             {
                 object memberValue = serializers[i].Deserialize(stream);
-                Type memberType = GetMemberType(members[i].Member);
-                if (memberType.IsEnum)
-                    memberValue = Enum.ToObject(memberType, memberValue);
+                if (memberTypes[i].IsEnum)
+                    memberValue = Enum.ToObject(memberTypes[i], memberValue);
                 FieldInfo field = members[i].Member as FieldInfo;
                 if (field != null)
                     field.SetValue(target, memberValue);
