@@ -92,6 +92,49 @@ public class SerializationTests
         Assert.Equal(0, back.datas.ImageLr);
     }
 
+    [PacketContract]
+    public class FixedArrays
+    {
+        [PacketMember(1, IsFixedLength = true, MaxLength = 3)] public byte[] Bytes;
+        [PacketMember(2, IsFixedLength = true, MaxLength = 2)] public int[] Ints;
+        [PacketMember(3)] public int After;
+    }
+
+    // Returns at most one byte per Read, as a network stream may.
+    class TrickleStream : MemoryStream
+    {
+        public TrickleStream(byte[] data) : base(data) { }
+        public override int Read(byte[] buffer, int offset, int count) { return base.Read(buffer, offset, Math.Min(count, 1)); }
+    }
+
+    [Fact]
+    public void EmptyFixedLengthArraysArePaddedToTheirLength()
+    {
+        var bytes = BinarySerializer.Deserialize<FixedArrays>(BinarySerializer.Serialize(new FixedArrays { Bytes = new byte[0], After = 7 }));
+        Assert.Equal(new byte[3], bytes.Bytes);
+        Assert.Equal(7, bytes.After);
+        var ints = BinarySerializer.Deserialize<FixedArrays>(BinarySerializer.Serialize(new FixedArrays { Ints = new int[0], After = 7 }));
+        Assert.Equal(new int[2], ints.Ints);
+        Assert.Equal(7, ints.After);
+    }
+
+    [Fact]
+    public void ByteArraysAreReadWholeFromAStreamThatDeliversFewerBytes()
+    {
+        Assert.Equal(new byte[] { 1, 2, 3 }, TypeSerializerFactory.GetTypeSerializer<byte[]>().Deserialize(new TrickleStream(new byte[] { 3, 1, 2, 3 })));
+        var data = BinarySerializer.Serialize(new FixedArrays { Bytes = new byte[] { 1, 2, 3 }, After = 7 });
+        var back = TypeSerializerFactory.GetTypeSerializer<FixedArrays>().Deserialize(new TrickleStream(data));
+        Assert.Equal(new byte[] { 1, 2, 3 }, back.Bytes);
+        Assert.Equal(7, back.After);
+    }
+
+    [Fact]
+    public void CharsAboveOneByteRoundTrip()
+    {
+        Assert.Equal('\u00e9', BinarySerializer.Deserialize<char>(BinarySerializer.Serialize('\u00e9')));
+        Assert.Equal('\u4e2d', BinarySerializer.Deserialize<char>(BinarySerializer.Serialize('\u4e2d')));
+    }
+
     static object Fill(Type type, ref int seed)
     {
         object obj = Activator.CreateInstance(type);

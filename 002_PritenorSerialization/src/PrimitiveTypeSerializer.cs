@@ -67,11 +67,18 @@ namespace Pritenor.Serialization
         private static byte[] ReadBytes(Stream stream, int count)
         {
             byte[] bytes = new byte[count];
-            if (stream.Read(bytes, 0, count) != count)
-                throw new EndOfStreamException();
+            ReadFully(stream, bytes, count);
             if (BitConverter.IsLittleEndian != BinarySerializer.IsLittleEndian)
                 Array.Reverse(bytes);
             return bytes;
+        }
+
+        //读满count个字节：流可能分几次送达，提前结束时抛出EndOfStreamException
+        internal static void ReadFully(Stream stream, byte[] buffer, int count)
+        {
+            for (int offset = 0, read; offset < count; offset += read)
+                if ((read = stream.Read(buffer, offset, count - offset)) <= 0)
+                    throw new EndOfStreamException();
         }
     }
 

@@ -159,6 +159,9 @@ namespace Pritenor.Serialization
         //指定用于序列化和反序列的类型及命令类型
         private static ITypeSerializer CreateTypeSerializerInternal(Type messageType)
         {
+            //未注册的类型编码找不到类型，与不支持的类型一样返回null
+            if (messageType == null)
+                return null;
             ITypeSerializer serializer = null;
             string typeCode = string.Empty;
             PacketTypeSerializerAttribute serializerAttribute = GetSingleOrDefaultPacketAttribute<PacketTypeSerializerAttribute>(messageType);

@@ -37,8 +37,8 @@ namespace Pritenor.Serialization.Serializers
 
             int length = value == null ? 0 : value.Length;
             //这里做个大的变动，为了支持数组初始化 并且固定长度的 只能这样做，不然无法知道是谁只能用null的方式
-            //即以固定长度序列化的数组当作参数传入时使用null而非实例化的空数组
-            if (value == null)
+            //即以固定长度序列化的数组当作参数传入时使用null，实例化的空数组也同样按空元素补足
+            if (value == null || length == 0)
             {
                 if (Configuration != null && Configuration.Configuration.IsFixedLength)
                 {

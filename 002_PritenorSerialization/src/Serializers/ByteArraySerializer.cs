@@ -32,7 +32,7 @@ namespace Pritenor.Serialization.Serializers
                 throw new SerializationException("序列化字节数组时发生异常。正在序列化的对象的属性(或字段)要求是固定字节长度的，但却未指定其最大有效长度。");
 
             int length = value == null ? 0 : value.Length;
-            if (value == null)
+            if (value == null || length == 0)
             {
                 if (Configuration != null && Configuration.Configuration.IsFixedLength)
                 {
@@ -70,7 +70,7 @@ namespace Pritenor.Serialization.Serializers
             {
 
                 byte[] buffer = new byte[Configuration.Configuration.MaxLength];
-                stream.Read(buffer, 0, buffer.Length);
+                PrimitiveTypeSerializer.ReadFully(stream, buffer, buffer.Length);
                 return buffer;
             }
         }
@@ -109,7 +109,7 @@ namespace Pritenor.Serialization.Serializers
                 if (length <= ReadChunkSize)
                 {
                     byte[] buffer = new byte[length];
-                    stream.Read(buffer, 0, (int)length);
+                    PrimitiveTypeSerializer.ReadFully(stream, buffer, (int)length);
                     return buffer;
                 }
 

@@ -38,8 +38,9 @@ namespace Pritenor.Serialization.Serializers
 
         public override void Serialize(Stream stream, char value)
         {
-            //按给定的模式写字节流
-            stream.Write(BitConverter.GetBytes(value), 0, m_byteCount);
+            //按给定的编码写字节流，读取时由同一编码的解码器逐字节拼回字符
+            byte[] bytes = m_encoding.GetBytes(new[] { value });
+            stream.Write(bytes, 0, bytes.Length);
         }
 
         public override char Deserialize(Stream stream)
@@ -67,6 +68,7 @@ namespace Pritenor.Serialization.Serializers
             {
                 this.m_singleChar = new char[1];
             }
+            Decoder decoder = this.m_encoding.GetDecoder();
             while (num == 0)
             {
                 int numBytes = this.m_byteCount;
@@ -91,7 +93,7 @@ namespace Pritenor.Serialization.Serializers
                 }
                 try
                 {
-                    num = this.m_encoding.GetDecoder().GetChars(this.m_charBytes, 0, numBytes, this.m_singleChar, 0);
+                    num = decoder.GetChars(this.m_charBytes, 0, numBytes, this.m_singleChar, 0);
                 }
                 catch
                 {

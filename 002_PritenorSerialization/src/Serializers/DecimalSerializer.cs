@@ -54,7 +54,7 @@ namespace Pritenor.Serialization.Serializers
         public static decimal Read(Stream stream)
         {
             byte[] bytes = new byte[16];
-            stream.Read(bytes, 0, 16);
+            ReadFully(stream, bytes, 16);
             if (!BinarySerializer.IsLittleEndian)
                 Array.Reverse(bytes);
             int[] parts = new int[4];

@@ -27,7 +27,7 @@ namespace Pritenor.Serialization.Serializers
         {
             double d;
             byte[] buffer = new byte[8];
-            stream.Read(buffer, 0, 8);
+            ReadFully(stream, buffer, 8);
             if (!BinarySerializer.IsLittleEndian)
                 Array.Reverse(buffer);
             d = BitConverter.ToDouble(buffer, 0);

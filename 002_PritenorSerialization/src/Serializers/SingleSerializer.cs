@@ -24,7 +24,7 @@ namespace Pritenor.Serialization.Serializers
         public static float Read(Stream stream)
         {
             byte[] buffer = new byte[4];
-            stream.Read(buffer, 0, 4);
+            ReadFully(stream, buffer, 4);
             if (!BinarySerializer.IsLittleEndian)
                 Array.Reverse(buffer);
             return BitConverter.ToSingle(buffer, 0);
