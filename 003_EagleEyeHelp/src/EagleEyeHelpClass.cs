@@ -18,34 +18,38 @@ namespace EagleEyeHelp
             try
             {
                 //创建发送信息类对象  
-                System.Net.Mail.MailMessage Msg = new System.Net.Mail.MailMessage();
-                //发送人的电子邮箱  
-                string sendMailAddress = "sender@mail.example";
-                //密码  
-                string sendPassword = "YOUR_SMTP_PASSWORD";
-                //邮箱服务器地址  
-                string host = Environment.GetEnvironmentVariable("SMTP_HOST") ?? "smtp.qq.com";
-                //发送人的电子邮箱 (也可以另外设置昵称)  
-                Msg.From = new System.Net.Mail.MailAddress(sendMailAddress);
-                //收件人的电子邮箱   
-                Msg.To.Add(new System.Net.Mail.MailAddress(mailAddress));
-                //邮件内容编码   
-                Msg.BodyEncoding = System.Text.Encoding.UTF8;
-                //邮件标题  
-                Msg.Subject = mailTitle;
-                //邮件内容   
-                Msg.Body = mailContent;
-                Msg.IsBodyHtml = true;//邮件体是否为Html格式   
-                //创建SMTP对象  
-                System.Net.Mail.SmtpClient smtp = new System.Net.Mail.SmtpClient();
-                //邮件发送服务器地址   
-                smtp.Host = host;
-                //发送邮件需要验证   
-                smtp.DeliveryMethod = System.Net.Mail.SmtpDeliveryMethod.Network;
-                //要登录发送邮件的邮箱地址和密码   
-                smtp.Credentials = new System.Net.NetworkCredential(sendMailAddress, sendPassword);
-                //发送邮件   
-                smtp.Send(Msg);
+                using (System.Net.Mail.MailMessage Msg = new System.Net.Mail.MailMessage())
+                {
+                    //发送人的电子邮箱  
+                    string sendMailAddress = "sender@mail.example";
+                    //密码 (取自环境变量 SMTP_PASSWORD)  
+                    string sendPassword = Environment.GetEnvironmentVariable("SMTP_PASSWORD");
+                    //邮箱服务器地址  
+                    string host = Environment.GetEnvironmentVariable("SMTP_HOST") ?? "smtp.qq.com";
+                    //发送人的电子邮箱 (也可以另外设置昵称)  
+                    Msg.From = new System.Net.Mail.MailAddress(sendMailAddress);
+                    //收件人的电子邮箱   
+                    Msg.To.Add(new System.Net.Mail.MailAddress(mailAddress));
+                    //邮件内容编码   
+                    Msg.BodyEncoding = System.Text.Encoding.UTF8;
+                    //邮件标题  
+                    Msg.Subject = mailTitle;
+                    //邮件内容   
+                    Msg.Body = mailContent;
+                    Msg.IsBodyHtml = true;//邮件体是否为Html格式   
+                    //创建SMTP对象  
+                    using (System.Net.Mail.SmtpClient smtp = new System.Net.Mail.SmtpClient())
+                    {
+                        //邮件发送服务器地址   
+                        smtp.Host = host;
+                        //发送邮件需要验证   
+                        smtp.DeliveryMethod = System.Net.Mail.SmtpDeliveryMethod.Network;
+                        //要登录发送邮件的邮箱地址和密码   
+                        smtp.Credentials = new System.Net.NetworkCredential(sendMailAddress, sendPassword);
+                        //发送邮件   
+                        smtp.Send(Msg);
+                    }
+                }
             }
             catch (Exception)
             {

@@ -55,30 +55,34 @@ namespace Common.CommonClass
             // Any failure while building or sending is caught here and not passed to the caller.
             try
             {
-                MailMessage m = new MailMessage();
-                string strEmail = "sender@mail.example"; // 登陆邮箱账户 
-                string strPwd = "<SMTP_AUTH_CODE>";  // 登陆邮箱授权码 
-                string strHost = Environment.GetEnvironmentVariable("SMTP_HOST") ?? "smtp.qq.com"; // 邮箱中的SMTP服务器 (SMTP_HOST points a run at another server)
-                //发件人地址
-                m.From = new MailAddress(strEmail);
-                //收件人地址，可以发送多个
-                m.To.Add(new MailAddress(mailAddress));
-                //编码
-                m.BodyEncoding = Encoding.UTF8;
-                //邮件标题
-                m.Subject = mailTitle;
-                //正文
-                m.Body = mailContent;
-                //HTML格式
-                m.IsBodyHtml = true;
-                //创建SmtpClient对象并设置SMTP邮件服务器
-                SmtpClient sc = new SmtpClient();
-                sc.Host = strHost;
-                sc.DeliveryMethod = SmtpDeliveryMethod.Network;
-                //设置发送人的邮箱账号和密码
-                sc.Credentials = new NetworkCredential(strEmail, strPwd);
-                //发送邮件
-                sc.Send(m);
+                using (MailMessage m = new MailMessage())
+                {
+                    string strEmail = "sender@mail.example"; // 登陆邮箱账户 
+                    string strPwd = Environment.GetEnvironmentVariable("SMTP_PASSWORD");  // 登陆邮箱授权码 (取自环境变量 SMTP_PASSWORD)
+                    string strHost = Environment.GetEnvironmentVariable("SMTP_HOST") ?? "smtp.qq.com"; // 邮箱中的SMTP服务器 (SMTP_HOST points a run at another server)
+                    //发件人地址
+                    m.From = new MailAddress(strEmail);
+                    //收件人地址，可以发送多个
+                    m.To.Add(new MailAddress(mailAddress));
+                    //编码
+                    m.BodyEncoding = Encoding.UTF8;
+                    //邮件标题
+                    m.Subject = mailTitle;
+                    //正文
+                    m.Body = mailContent;
+                    //HTML格式
+                    m.IsBodyHtml = true;
+                    //创建SmtpClient对象并设置SMTP邮件服务器
+                    using (SmtpClient sc = new SmtpClient())
+                    {
+                        sc.Host = strHost;
+                        sc.DeliveryMethod = SmtpDeliveryMethod.Network;
+                        //设置发送人的邮箱账号和密码
+                        sc.Credentials = new NetworkCredential(strEmail, strPwd);
+                        //发送邮件
+                        sc.Send(m);
+                    }
+                }
             }
             catch (Exception ex)
             {
