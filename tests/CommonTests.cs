@@ -113,6 +113,14 @@ namespace CommonLibraryTests
         }
 
         [Fact]
+        public void SingleUserTwoEyeRepeatLoginWithDefultEyeReadsTheLeftEyeDay()
+        {
+            var u = BuildUser(UserRow(Today, -1, 0));
+            Assert.Equal(CurrentEyeType.Defult, u.CurrentEye);
+            Assert.Equal(5, u.CurrentDay);
+        }
+
+        [Fact]
         public void SingleUserRules()
         {
             var done = new SingleTaskInfo { CorrectCount = 20, ErrorCount = 10, TotalCount = 30 };

@@ -142,9 +142,9 @@ namespace Common.CommonMethod
             //采用时间的Ticks来做Seed,Ticks是64位整数,为时间的最小单位.
             long tick = DateTime.Now.Ticks;
 
-            // Calls that see the same DateTime.Now reading get the same seed and so the same
-            // numbers.
-            System.Random ran = new System.Random((int)(tick & 0xffffffffL) | (int)(tick >> 32));
+            // RandomSeed advances on every call, so calls that see the same DateTime.Now reading
+            // still get different seeds.
+            System.Random ran = new System.Random(((int)(tick & 0xffffffffL) | (int)(tick >> 32)) + System.Threading.Interlocked.Increment(ref RandomSeed));
             return ran;
         }
         /// <summary>

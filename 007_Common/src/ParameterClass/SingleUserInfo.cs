@@ -568,7 +568,7 @@ namespace Common.ParameterClass
             if (info.CutoffFrequencyLog2 < 1 || info.CutoffFrequencyLog2 > 8) info.CutoffFrequencyLog2 = 3;
             // Only the copy for the current eye is filled. The other eye's day stays 0 in this
             // object.
-            if (info.AmblyopiaSingleEyeType == AmblyopiaSingleEyeCountType.One || info.CurrentEye == CurrentEyeType.Left)
+            if (info.AmblyopiaSingleEyeType == AmblyopiaSingleEyeCountType.One || info.CurrentEye == CurrentEyeType.Left || info.CurrentEye == CurrentEyeType.Defult)
             {
                 info.OneEyeDay = GetCurrentEyeDay(isFirstLogin, userdr, info.CurrentEye);
             }
