@@ -125,6 +125,8 @@ public class StartTests : IClassFixture<PlayerHarness>
                 player.Do("click LoginMSceen/obj_LoginPanel/tog_RememberPassWord");
             LogIn("newuser", "123456");
             Assert.True(player.WaitFor(() => player.Find("LoginMSceen/obj_LoginPanel/obj_TipChangePWPanel") != null));
+            // The password is not kept in plain text.
+            Assert.DoesNotContain("123456", File.ReadAllText(Path.Combine(UnityEngine.Application.persistentDataPath, "PlayerPrefs.txt")));
             player.Start();
             OpenLoginPanel();
             player.Do("wait 0.1");

@@ -1,4 +1,6 @@
 using System;
+using System.Security.Cryptography;
+using System.Text;
 using static @global;
 using UnityEngine;
 using UnityEngine.EventSystems;
@@ -71,7 +73,7 @@ public class LoginPanel : PanelBase
         {
             ipt_PassWord.text = string.Empty;
             CloseTipPanel();
-            var changePWUrl = General.InstanceGeneralClasss.CHANGE_PW_URL + "&ucode=" + Global.PlayerInfo.account + "&password=" + Global.PlayerInfo.password;
+            var changePWUrl = General.InstanceGeneralClasss.CHANGE_PW_URL + "&ucode=" + Uri.EscapeDataString(Global.PlayerInfo.account) + "&password=" + Uri.EscapeDataString(Global.PlayerInfo.password);
             Application.OpenURL(changePWUrl);
         });
         btn_CloseTipPanel.onClick.AddListener(() =>
@@ -126,7 +128,15 @@ public class LoginPanel : PanelBase
         }
         if (PlayerPrefs.GetString("PassWord") != string.Empty)
         {
-            ipt_PassWord.text = PlayerPrefs.GetString("PassWord");
+            // Kept protected for the current user of the machine (see LoginBack); a value that
+            // does not read back, such as one kept in plain text, is left out.
+            try
+            {
+                ipt_PassWord.text = Encoding.UTF8.GetString(ProtectedData.Unprotect(Convert.FromBase64String(PlayerPrefs.GetString("PassWord")), null, DataProtectionScope.CurrentUser));
+            }
+            catch (Exception e) when (e is FormatException || e is CryptographicException)
+            {
+            }
         }
         obj_TipChangePWPanel.SetActive(false);
         obj_TipChangePWPanel.transform.localScale = Vector3.zero;
@@ -148,7 +158,7 @@ public class LoginPanel : PanelBase
             {
                 ipt_UserName.Select();
             }
-            if (eventSystem.currentSelectedGameObject.name == ipt_UserName.name)
+            else if (eventSystem.currentSelectedGameObject.name == ipt_UserName.name)
             {
                 ipt_PassWord.Select();
             }
@@ -221,7 +231,7 @@ public class LoginPanel : PanelBase
             if (tog_RememberPassWord.isOn)
             {
                 PlayerPrefs.SetString("UserName", ipt_UserName.text.Trim());
-                PlayerPrefs.SetString("PassWord", ipt_PassWord.text.Trim());
+                PlayerPrefs.SetString("PassWord", Convert.ToBase64String(ProtectedData.Protect(Encoding.UTF8.GetBytes(ipt_PassWord.text.Trim()), null, DataProtectionScope.CurrentUser)));
             }
             else
             {
