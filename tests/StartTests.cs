@@ -136,6 +136,25 @@ public class StartTests : IClassFixture<PlayerHarness>
         }
     }
 
+    // An error reply to the user or game data asked for after the log-in lifts the screen's mask.
+    [Fact]
+    public void AnErrorReplyAfterTheLoginLiftsTheMask()
+    {
+        OpenLoginPanel();
+        var screen = player.Find("LoginMSceen").GetComponent<LoginMSceen>();
+        foreach (string reply in new[] { "LoadUserInfoBack", "LoadGameDataBack" })
+        {
+            var flags = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
+            typeof(LoginMSceen).GetMethod("SetShowMask", flags).Invoke(screen, null);
+            var back = typeof(LoginMSceen).GetMethod(reply, flags);
+            var error = (backMessageMain)Activator.CreateInstance(back.GetParameters()[0].ParameterType);
+            error.code = "4004";
+            error.message = "没有数据";
+            back.Invoke(screen, new object[] { error });
+            Assert.False(screen.img_MasK.gameObject.activeSelf, reply);
+        }
+    }
+
     [Fact]
     public void RegisterForgotAndChangePasswordOpenTheirAddresses()
     {

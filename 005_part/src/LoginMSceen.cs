@@ -393,6 +393,7 @@ public class LoginMSceen : PanelBase
         }
         else
         {
+            SetHideMask();
             Global.GlobalSC.HideToast();
             Global.GlobalSC.ShowMessage(back.message, 0, true);
         }
@@ -445,6 +446,7 @@ public class LoginMSceen : PanelBase
         }
         else
         {
+            SetHideMask();
             Global.GlobalSC.ShowMessage(back.message,0, true);
         }
     }
@@ -494,6 +496,7 @@ public class LoginMSceen : PanelBase
         }
         else
         {
+            SetHideMask();
             Global.GlobalSC.ShowMessage("获取任务信息失败",0, true);
         }
     }
