@@ -136,6 +136,22 @@ public class StartTests : IClassFixture<PlayerHarness>
         }
     }
 
+    [Fact]
+    public void AnHttpErrorOnLoginShowsAMessageAndFreesTheLoginButton()
+    {
+        OpenLoginPanel();
+        var url = typeof(General).GetField("severURL");
+        object api = url.GetValue(General.InstanceGeneralClasss);
+        url.SetValue(General.InstanceGeneralClasss, api + "/missing");   // answered 404
+        try
+        {
+            LogIn("player1", "eye2024");
+            Assert.True(player.WaitFor(() => player.Message() == "请求失败"));
+            Assert.True(player.Find("LoginMSceen/obj_LoginPanel/btn_Login").GetComponent<Button>().interactable);
+        }
+        finally { url.SetValue(General.InstanceGeneralClasss, api); }
+    }
+
     // An error reply to the user or game data asked for after the log-in lifts the screen's mask.
     [Fact]
     public void AnErrorReplyAfterTheLoginLiftsTheMask()

@@ -576,6 +576,13 @@ public class WebServers : MonoBehaviour
                 {
                     StartCoroutine(LoginClientRequeset(uaccount, upassWord, requsetType, action));
                 }
+                else if (action != null)
+                {
+                    loginAccreditBack back = new loginAccreditBack();
+                    back.code = "1";
+                    back.message = "请求失败";
+                    action(back);
+                }
                 yield break;
             }
             else
@@ -616,6 +623,13 @@ public class WebServers : MonoBehaviour
                 else if (w.error.Contains("Timed out"))
                 {
                     StartCoroutine(LoginClientRequeset(uaccount, upassWord, requsetType, action));
+                }
+                else if (action != null)
+                {
+                    loginAccreditBack back = new loginAccreditBack();
+                    back.code = "1";
+                    back.message = "请求失败";
+                    action(back);
                 }
                 yield break;
             }
