@@ -172,6 +172,21 @@ public class StartTests : IClassFixture<PlayerHarness>
     }
 
     [Fact]
+    public void AMessageShownByOkOrOverATimedOneStays()
+    {
+        OpenLoginPanel();
+        global.Global.GlobalSC.ShowMessage("一", 0, true, () => global.Global.GlobalSC.ShowMessage("二"));
+        player.Do("wait 0.5");
+        player.Do("click GlobalDefSceen/obj_MessageBox/_btnOk");
+        player.Do("wait 1");
+        Assert.Equal("二", player.Message());
+        global.Global.GlobalSC.ShowMessage("三", 0.5f);
+        global.Global.GlobalSC.ShowMessage("四");
+        player.Do("wait 1");
+        Assert.Equal("四", player.Message());
+    }
+
+    [Fact]
     public void RegisterForgotAndChangePasswordOpenTheirAddresses()
     {
         player.Do("click StartPageMain/btn_StartMianExe");

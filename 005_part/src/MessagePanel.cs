@@ -40,12 +40,13 @@ public class MessagePanel : PanelBase {
             CancelInvoke("OnOK");
         }
 
+        // Hidden before the callback runs, so a message the callback shows on this panel stays.
+        HidePanel(null, true);
+
         if (_okDelgate != null)
         {
             _okDelgate();
         }
-
-        HidePanel(null, true);
     }
     /// <summary>
     /// 取消按钮事件
@@ -59,12 +60,12 @@ public class MessagePanel : PanelBase {
             CancelInvoke("OnOK");
         }
 
+        HidePanel(null, true);
+
         if (_cancelDelgate != null)
         {
             _cancelDelgate();
         }
-
-        HidePanel(null, true);
 
     }
     /// <summary>
@@ -96,6 +97,11 @@ public class MessagePanel : PanelBase {
     public void ShowMessage(string szMessage, float showTime = 0, bool bShowOk = true, UnityAction okDelgate = null, bool bShowCancel = false, UnityAction cancelDelgate = null)
     {
         _txtMessage.text = szMessage;
+        // A previous message's pending auto-OK would confirm this one.
+        if (IsInvoking("OnOK"))
+        {
+            CancelInvoke("OnOK");
+        }
         // Callbacks are reset on every show so a previous dialog's handlers never fire for this
         // one.
         _okDelgate = null;

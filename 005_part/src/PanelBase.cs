@@ -52,15 +52,15 @@ public class PanelBase : MsgHandler {
 				"time", General.InstanceGeneralClasss.ITweenScaleTime,
 				"easetype", iTween.EaseType.linear, 
 				"oncomplete","HidePanelAniOver",
+				"oncompleteparams", currentgameobject,
 				"oncompletetarget", this.gameObject));
 		}
 	}
 
 	/// <summary>
-	/// oncompletetarget is always this.gameObject, so even when another obj was hidden, this panel
-	/// is the one deactivated.
+	/// Deactivates the object the animation hid: this panel, or the obj given to HidePanel.
 	/// </summary>
-	void HidePanelAniOver(){
-		this.gameObject.SetActive (false);
+	void HidePanelAniOver(GameObject hidden){
+		hidden.SetActive (false);
 	}
 }
