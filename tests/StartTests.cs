@@ -187,6 +187,15 @@ public class StartTests : IClassFixture<PlayerHarness>
     }
 
     [Fact]
+    public void AFailedUpdateDownloadIsNotTakenForAFinishedOne()
+    {
+        OpenLoginPanel();
+        global.Global.GlobalSC.ShowProgress(new UnityEngine.WWW(Environment.GetEnvironmentVariable("EYE_SERVER_URL") + "/missing"), true);
+        player.Do("wait 6");
+        Assert.NotEqual("更新完成，请安装最新游戏", player.Message());
+    }
+
+    [Fact]
     public void RegisterForgotAndChangePasswordOpenTheirAddresses()
     {
         player.Do("click StartPageMain/btn_StartMianExe");

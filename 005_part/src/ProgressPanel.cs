@@ -124,13 +124,15 @@ public class ProgressPanel : PanelBase {
 		yield return new WaitForSeconds (General.InstanceGeneralClasss.DelayLoadTime);
 		yield return w;
 		if (w.isDone) {
+			// A failed download is done too: it only hides the panel.
+			string error = w.error;
 			w = null;
-			if (isUpdate) {
+			if (isUpdate && error == null) {
 				@global.Global.GlobalSC.ShowMessage ("更新完成，请安装最新游戏", 0, true, UpdateSuccess, false);
 				yield break;
 			}
 
-			if (isDoubleEye) {
+			if (isDoubleEye && error == null) {
 				// A finished double-eye resource download chains into loading the DoubleEye scene,
 				// keeping the panel shown.
 				Show("DoubleEye", false, true);
