@@ -314,7 +314,7 @@ public class PlazaTests : IClassFixture<PlayerHarness>
     }
 
     // The distance rests on the larger screen side over the larger pixel count; a field that is
-    // not a number is kept but stops the computation, which leaves the distance as it was.
+    // not a number is refused and not kept, which leaves the distance as it was.
     [Fact]
     public void DistanceComesFromTheLargerSidesAndANonNumberLeavesItAsItWas()
     {
@@ -336,8 +336,8 @@ public class PlazaTests : IClassFixture<PlayerHarness>
 
         player.Do(page + "inPut_ScreenWidth abc");
         player.Do("click " + Me + "obj_Paper4/btn_Confirm");
-        WaitMessage("数据录入成功");
-        Assert.Equal("abc", PlayerPrefs.GetString("ScreenWidth"));
+        WaitMessage("请将 '屏幕宽度' 补充完整！");
+        Assert.Equal("30", PlayerPrefs.GetString("ScreenWidth"));
         Assert.Equal("114", General.InstanceGeneralClasss.distance);
     }
 }

@@ -64,8 +64,7 @@ public class HardwareInputPanel : PanelBase
     private float GetInputScreenMaxValue()
     {
         float maxValue = 0;
-        // float.Parse throws on text that is not a number; CheckInput only rejects empty text and
-        // the exact text "0".
+        // CheckInput has let through only numbers other than zero.
         maxValue = GetMaxValue(float.Parse(inPut_ScreenHight.text), float.Parse(inPut_ScreenWidth.text));
         return maxValue;
     }
@@ -80,24 +79,25 @@ public class HardwareInputPanel : PanelBase
     private bool CheckInput()
     {
         bool valueResult = true;
-        // Fields are checked in order and only the first gap is reported. Text such as "0.0"
-        // passes and gives a zero.
-        if(string.IsNullOrEmpty(inPut_ScreenWidth.text) || inPut_ScreenWidth.text == "0")
+        float value;
+        // Fields are checked in order and only the first gap is reported. Text that is not a
+        // number, or is zero in any form ("0", "0.0", "00"), counts as a gap.
+        if(string.IsNullOrEmpty(inPut_ScreenWidth.text) || !float.TryParse(inPut_ScreenWidth.text, out value) || value == 0)
         {
             valueResult = false;
             @global.Global.GlobalSC.ShowMessage("请将 '屏幕宽度' 补充完整！", 0);
         }
-        else if(string.IsNullOrEmpty(inPut_ScreenHight.text)|| inPut_ScreenHight.text == "0")
+        else if(string.IsNullOrEmpty(inPut_ScreenHight.text)|| !float.TryParse(inPut_ScreenHight.text, out value) || value == 0)
         {
             valueResult = false;
             @global.Global.GlobalSC.ShowMessage("请将 '屏幕高度' 补充完整！", 0);
         }
-        else if (string.IsNullOrEmpty(inPut_MaxPixelWidth.text) || inPut_MaxPixelWidth.text == "0")
+        else if (string.IsNullOrEmpty(inPut_MaxPixelWidth.text) || !float.TryParse(inPut_MaxPixelWidth.text, out value) || value == 0)
         {
             valueResult = false;
             @global.Global.GlobalSC.ShowMessage("请将 '最大像素宽' 补充完整！", 0);
         }
-        else if (string.IsNullOrEmpty(inPut_MaxPixelHight.text) || inPut_MaxPixelHight.text == "0")
+        else if (string.IsNullOrEmpty(inPut_MaxPixelHight.text) || !float.TryParse(inPut_MaxPixelHight.text, out value) || value == 0)
         {
             valueResult = false;
             @global.Global.GlobalSC.ShowMessage("请将 '最大像素高' 补充完整！", 0);
