@@ -380,7 +380,8 @@ public class StartPageMain : MonoBehaviour {
     /// </summary>
     void OnStartExe()
     {
-        // Disabled so repeated clicks cannot start several loads; this code never re-enables it.
+        // Disabled so repeated clicks cannot start several loads; a failed version check
+        // re-enables it.
         btn_StartMianExe.interactable = false;
         ShowGloabScene();
     }
@@ -490,15 +491,16 @@ public class StartPageMain : MonoBehaviour {
         CancelInvoke("NoticeWebNetBad");
         Global.GlobalSC.HideToast();
         // Any code other than "2000" shows the server message and stops here, leaving the login
-        // scene unloaded.
+        // scene unloaded and the start button ready for another try.
         if (uv.code != "2000")
         {
+            btn_StartMianExe.interactable = true;
             Global.GlobalSC.ShowMessage(uv.message, 0, true);
             return;
         }
-        // The notice is shown only when the stored value is "No1"; it is then replaced with
+        // The notice is shown while nothing is stored (or "No1"); it is then replaced with
         // "NoNo1" so the notice appears once.
-        if (PlayerPrefs.GetString("No1", "No").Equals("No1"))
+        if (PlayerPrefs.GetString("No1", "No1").Equals("No1"))
         {
             Global.GlobalSC.ShowMessage("为保证训练顺利，请卸载或关闭360等检测工具！", 0, true);
             PlayerPrefs.SetString("No1", "NoNo1");

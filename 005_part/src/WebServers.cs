@@ -61,7 +61,7 @@ public class WebServers : MonoBehaviour
             Global.GlobalSC.ShowMessage(team.message,0, true, ReturnStartPage);
             return;
         }
-        if (PlayerPrefs.GetString("No1", "No").Equals("No1"))
+        if (PlayerPrefs.GetString("No1", "No1").Equals("No1"))
         {
             Global.GlobalSC.ShowMessage("为保证训练顺利，请卸载或关闭360等检测工具！");
             PlayerPrefs.SetString("No1", "NoNo1");
