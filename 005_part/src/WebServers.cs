@@ -1364,6 +1364,11 @@ public class WebServers : MonoBehaviour
                 {
                     uvUpGameInfoBack back = JsonConvert.DeserializeObject<uvUpGameInfoBack>(w.text);
                     Debug.Log(w.text);
+                    if (back.code.Equals("2000") && back.data)
+                    {
+                        Global.PlayerInfo.gold.Num += getGlod;
+                        MsgManager.instance.PostMessage((int)MessageType.UpAccountInfo, null);
+                    }
                     if (action != null)
                     {
                         action(back, obj);
@@ -1428,7 +1433,10 @@ public class WebServers : MonoBehaviour
                     backData.code = "1";
                     backData.message = "请求失败";
                     Debug.Log(w.text);
-                    action(backData.data);
+                    if (action != null)
+                    {
+                        action(backData.data);
+                    }
                 }
                 yield break;
             }
@@ -1439,7 +1447,10 @@ public class WebServers : MonoBehaviour
                     backData = JsonConvert.DeserializeObject<umVersionBack>(w.text);
                     Debug.Log(w.error);
                     Debug.Log(w.text);
-                    action(backData.data);
+                    if (action != null)
+                    {
+                        action(backData.data);
+                    }
                 }
                 catch (System.Exception)
                 {
@@ -1477,7 +1488,10 @@ public class WebServers : MonoBehaviour
                 {
                     backData = new umVersionBack();
                     backData.code = "1";
-                    action(backData.data);
+                    if (action != null)
+                    {
+                        action(backData.data);
+                    }
                 }
                 yield break;
             }
@@ -1488,7 +1502,10 @@ public class WebServers : MonoBehaviour
                     backData = JsonConvert.DeserializeObject<umVersionBack>(w.text);
                     Debug.Log(w.error);
                     Debug.Log(w.text);
-                    action(backData.data);
+                    if (action != null)
+                    {
+                        action(backData.data);
+                    }
                 }
                 catch (System.Exception)
                 {

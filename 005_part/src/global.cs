@@ -269,7 +269,7 @@ public class General : MonoBehaviour
 
     public float GetPixelLengh(int _distance)
     {
-        return _distance / 3648;
+        return _distance / 3648f;
     }
 
     public Sprite GetSpriteByTexture2D(Texture2D texture2)
