@@ -80,7 +80,7 @@ public class PersonalPanel : PanelBase
 
     }
 
-    void Awoke()
+    void Awake()
     {
         SetShowPaper(PaperType.UserInfo);
     }
@@ -449,7 +449,7 @@ public class PersonalPanel : PanelBase
                 txt_Amblyopiatype.text = "屈光不正性弱视";
                 break;
             case 3:
-                txt_Amblyopiatype.text = "行觉剥夺性弱视";
+                txt_Amblyopiatype.text = "形觉剥夺性弱视";
                 break;
             case 4:
                 txt_Amblyopiatype.text = "混合性弱视";
@@ -587,26 +587,25 @@ public class PersonalPanel : PanelBase
             return;
         }
         UserInfo info = new UserInfo();
-        // info refers to the same UserInfo object as Global.PlayerInfo.UserInfos, so the new names
-        // are already set on it before the server replies.
-        info = Global.PlayerInfo.UserInfos;
+        // info is a copy of Global.PlayerInfo.UserInfos, so the stored names change only when the
+        // server takes the new ones.
+        info = Newtonsoft.Json.JsonConvert.DeserializeObject<UserInfo>(Newtonsoft.Json.JsonConvert.SerializeObject(Global.PlayerInfo.UserInfos));
         info.urname = ipt_RealName.text;
         info.ulname = ipt_NickName.text;
         // The update runs as a coroutine on this panel, so deactivating the panel's GameObject
         // stops it.
-        StartCoroutine(WebServers.Instance().UpdateUserInfoMain("POST", info, ChangeMessageBack));
+        StartCoroutine(WebServers.Instance().UpdateUserInfoMain("POST", info, back => ChangeMessageBack(back, info)));
     }
 
-    private void ChangeMessageBack(uUpLoadUserInfoBack backInfo)
+    private void ChangeMessageBack(uUpLoadUserInfoBack backInfo, UserInfo info)
     {
         // The server code "2000" marks success. Local names and the nickname refresh message are
         // updated only then, while the server's message is shown in every case.
         if (backInfo.code.Equals("2000"))
         {
-            // The input field text is read again when the reply arrives, so edits made while the
-            // request is pending are what gets stored.
-            Global.PlayerInfo.UserInfos.urname = ipt_RealName.text;
-            Global.PlayerInfo.UserInfos.ulname = ipt_NickName.text;
+            // The names sent are what gets stored, not edits made while the request was pending.
+            Global.PlayerInfo.UserInfos.urname = info.urname;
+            Global.PlayerInfo.UserInfos.ulname = info.ulname;
             MsgManager.instance.PostMessage((int)MsgID.RefreshNickName, true);
         }
 
