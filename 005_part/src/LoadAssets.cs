@@ -124,11 +124,13 @@ public class LoadAssets
 
         if (www.error != null)
         {
+            www.Dispose();
             global.Global.GlobalSC.ShowMessage("获取AssetInfo失败,请关闭软件重新打开");
             yield break;
         }
 
         ParseXML(www.text);
+        www.Dispose();
 
         if (action != null)
         {

@@ -30,7 +30,7 @@ namespace UnityEngine
         }
     }
 
-    public sealed class WWW : CustomYieldInstruction
+    public sealed class WWW : CustomYieldInstruction, IDisposable
     {
         volatile bool done;
         byte[] body = new byte[0];
@@ -94,6 +94,8 @@ namespace UnityEngine
             get { return !done || err != null ? null : bundle ?? (bundle = new AssetBundle { name = bundleName ?? Path.GetFileName(url) }); }
         }
         public override bool keepWaiting { get { return !done; } }
+
+        public void Dispose() { }
 
         public static string EscapeURL(string s) { return Uri.EscapeDataString(s).Replace("%20", "+"); }
     }
