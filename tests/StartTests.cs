@@ -125,6 +125,8 @@ public class StartTests : IClassFixture<PlayerHarness>
                 player.Do("click LoginMSceen/obj_LoginPanel/tog_RememberPassWord");
             LogIn("newuser", "123456");
             Assert.True(player.WaitFor(() => player.Find("LoginMSceen/obj_LoginPanel/obj_TipChangePWPanel") != null));
+            // The password is not kept in plain text.
+            Assert.DoesNotContain("123456", File.ReadAllText(Path.Combine(UnityEngine.Application.persistentDataPath, "PlayerPrefs.txt")));
             player.Start();
             OpenLoginPanel();
             player.Do("wait 0.1");
@@ -132,6 +134,65 @@ public class StartTests : IClassFixture<PlayerHarness>
             Assert.Equal(remember ? "input \"123456\"" : "input \"\"", player.Show("LoginMSceen/obj_LoginPanel/ipt_PassWord"));
             player.Start();
         }
+    }
+
+    [Fact]
+    public void AnHttpErrorOnLoginShowsAMessageAndFreesTheLoginButton()
+    {
+        OpenLoginPanel();
+        var url = typeof(General).GetField("severURL");
+        object api = url.GetValue(General.InstanceGeneralClasss);
+        url.SetValue(General.InstanceGeneralClasss, api + "/missing");   // answered 404
+        try
+        {
+            LogIn("player1", "eye2024");
+            Assert.True(player.WaitFor(() => player.Message() == "请求失败"));
+            Assert.True(player.Find("LoginMSceen/obj_LoginPanel/btn_Login").GetComponent<Button>().interactable);
+        }
+        finally { url.SetValue(General.InstanceGeneralClasss, api); }
+    }
+
+    // An error reply to the user or game data asked for after the log-in lifts the screen's mask.
+    [Fact]
+    public void AnErrorReplyAfterTheLoginLiftsTheMask()
+    {
+        OpenLoginPanel();
+        var screen = player.Find("LoginMSceen").GetComponent<LoginMSceen>();
+        foreach (string reply in new[] { "LoadUserInfoBack", "LoadGameDataBack" })
+        {
+            var flags = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
+            typeof(LoginMSceen).GetMethod("SetShowMask", flags).Invoke(screen, null);
+            var back = typeof(LoginMSceen).GetMethod(reply, flags);
+            var error = (backMessageMain)Activator.CreateInstance(back.GetParameters()[0].ParameterType);
+            error.code = "4004";
+            error.message = "没有数据";
+            back.Invoke(screen, new object[] { error });
+            Assert.False(screen.img_MasK.gameObject.activeSelf, reply);
+        }
+    }
+
+    [Fact]
+    public void AMessageShownByOkOrOverATimedOneStays()
+    {
+        OpenLoginPanel();
+        global.Global.GlobalSC.ShowMessage("一", 0, true, () => global.Global.GlobalSC.ShowMessage("二"));
+        player.Do("wait 0.5");
+        player.Do("click GlobalDefSceen/obj_MessageBox/_btnOk");
+        player.Do("wait 1");
+        Assert.Equal("二", player.Message());
+        global.Global.GlobalSC.ShowMessage("三", 0.5f);
+        global.Global.GlobalSC.ShowMessage("四");
+        player.Do("wait 1");
+        Assert.Equal("四", player.Message());
+    }
+
+    [Fact]
+    public void AFailedUpdateDownloadIsNotTakenForAFinishedOne()
+    {
+        OpenLoginPanel();
+        global.Global.GlobalSC.ShowProgress(new UnityEngine.WWW(Environment.GetEnvironmentVariable("EYE_SERVER_URL") + "/missing"), true);
+        player.Do("wait 6");
+        Assert.NotEqual("更新完成，请安装最新游戏", player.Message());
     }
 
     [Fact]

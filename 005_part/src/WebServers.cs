@@ -61,7 +61,7 @@ public class WebServers : MonoBehaviour
             Global.GlobalSC.ShowMessage(team.message,0, true, ReturnStartPage);
             return;
         }
-        if (PlayerPrefs.GetString("No1", "No").Equals("No1"))
+        if (PlayerPrefs.GetString("No1", "No1").Equals("No1"))
         {
             Global.GlobalSC.ShowMessage("为保证训练顺利，请卸载或关闭360等检测工具！");
             PlayerPrefs.SetString("No1", "NoNo1");
@@ -576,6 +576,13 @@ public class WebServers : MonoBehaviour
                 {
                     StartCoroutine(LoginClientRequeset(uaccount, upassWord, requsetType, action));
                 }
+                else if (action != null)
+                {
+                    loginAccreditBack back = new loginAccreditBack();
+                    back.code = "1";
+                    back.message = "请求失败";
+                    action(back);
+                }
                 yield break;
             }
             else
@@ -616,6 +623,13 @@ public class WebServers : MonoBehaviour
                 else if (w.error.Contains("Timed out"))
                 {
                     StartCoroutine(LoginClientRequeset(uaccount, upassWord, requsetType, action));
+                }
+                else if (action != null)
+                {
+                    loginAccreditBack back = new loginAccreditBack();
+                    back.code = "1";
+                    back.message = "请求失败";
+                    action(back);
                 }
                 yield break;
             }
@@ -1350,6 +1364,11 @@ public class WebServers : MonoBehaviour
                 {
                     uvUpGameInfoBack back = JsonConvert.DeserializeObject<uvUpGameInfoBack>(w.text);
                     Debug.Log(w.text);
+                    if (back.code.Equals("2000") && back.data)
+                    {
+                        Global.PlayerInfo.gold.Num += getGlod;
+                        MsgManager.instance.PostMessage((int)MessageType.UpAccountInfo, null);
+                    }
                     if (action != null)
                     {
                         action(back, obj);
@@ -1414,7 +1433,10 @@ public class WebServers : MonoBehaviour
                     backData.code = "1";
                     backData.message = "请求失败";
                     Debug.Log(w.text);
-                    action(backData.data);
+                    if (action != null)
+                    {
+                        action(backData.data);
+                    }
                 }
                 yield break;
             }
@@ -1425,7 +1447,10 @@ public class WebServers : MonoBehaviour
                     backData = JsonConvert.DeserializeObject<umVersionBack>(w.text);
                     Debug.Log(w.error);
                     Debug.Log(w.text);
-                    action(backData.data);
+                    if (action != null)
+                    {
+                        action(backData.data);
+                    }
                 }
                 catch (System.Exception)
                 {
@@ -1463,7 +1488,10 @@ public class WebServers : MonoBehaviour
                 {
                     backData = new umVersionBack();
                     backData.code = "1";
-                    action(backData.data);
+                    if (action != null)
+                    {
+                        action(backData.data);
+                    }
                 }
                 yield break;
             }
@@ -1474,7 +1502,10 @@ public class WebServers : MonoBehaviour
                     backData = JsonConvert.DeserializeObject<umVersionBack>(w.text);
                     Debug.Log(w.error);
                     Debug.Log(w.text);
-                    action(backData.data);
+                    if (action != null)
+                    {
+                        action(backData.data);
+                    }
                 }
                 catch (System.Exception)
                 {
