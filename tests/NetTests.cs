@@ -148,4 +148,18 @@ public class NetTests
         partial.Add((byte)0xAC);
         Assert.Throws<EndOfStreamException>(() => partial.ReadVariableInt32(0));
     }
+
+    [Fact]
+    public void ByteBufferRemovesAtAnOffsetAndGrowsFromZeroCapacity()
+    {
+        var b = new ByteBuffer(new byte[] { 0, 1, 2, 3, 4, 5, 6, 7, 8, 9 });
+        b.Remove(2, 4);
+        Assert.Equal(new byte[] { 0, 1, 6, 7, 8, 9 }, b.ToByteArray());
+        b.Remove(4, 2);
+        Assert.Equal(new byte[] { 0, 1, 6, 7 }, b.ToByteArray());
+
+        var zero = new ByteBuffer(0);
+        zero.Add(new byte[] { 1, 2 });
+        Assert.Equal(new byte[] { 1, 2 }, zero.ToByteArray());
+    }
 }

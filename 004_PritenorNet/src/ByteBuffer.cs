@@ -20,10 +20,10 @@ namespace Pritenor.Net
         /// <param name="capacity">要使用的该缓冲区的初始容量（以字节为单位）。</param>
         public ByteBuffer(int capacity)
         {
-            // A capacity of zero would make the doubling in Add loop forever, because 0 * 2 stays
-            // 0.
-            Capacity = capacity;
-            Array = new byte[capacity];
+            // A capacity of zero falls back to 256, because the doubling in Add and Write could
+            // never grow it (0 * 2 stays 0).
+            Capacity = capacity == 0 ? 256 : capacity;
+            Array = new byte[Capacity];
             SyncRoot = new object();
         }
 
@@ -228,11 +228,12 @@ namespace Pritenor.Net
         /// <param name="count">所要移除的字节长度。</param>
         public void Remove(int offset, int count)
         {
-            // Count shrinks by count; removing past the end empties the buffer. For example, with
-            // Count 10, Remove(0, 4) leaves Count 6 and moves the bytes at 4..9 down to 0..5.
-            Count = offset + count < Count ? Count - count : 0;
-            if (Count > 0)
-                Buffer.BlockCopy(Array, offset + count, Array, offset, Count);
+            // Count shrinks by count; removing past the end keeps only the bytes before offset. For
+            // example, with Count 10, Remove(2, 4) leaves Count 6 and moves the bytes at 6..9 down
+            // to 2..5.
+            Count = offset + count < Count ? Count - count : Math.Min(offset, Count);
+            if (Count > offset)
+                Buffer.BlockCopy(Array, offset + count, Array, offset, Count - offset);
         }
 
         /// <summary>
