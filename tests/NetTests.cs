@@ -162,4 +162,27 @@ public class NetTests
         zero.Add(new byte[] { 1, 2 });
         Assert.Equal(new byte[] { 1, 2 }, zero.ToByteArray());
     }
+
+    [Fact]
+    public void EachOutgoingMessageIsSentOnceAndADroppedOneNotAtAll()
+    {
+        int port = PlayerHarness.FreePort();
+        var received = new BlockingCollection<CustomMessage>();
+        var server = StartServer(port, received);
+        var client = new SocketClient("127.0.0.1", port);
+        client.RegisterHandler(new DelimitedPacketCodecHandler());
+        // A second outgoing handler passes short frames on and drops long ones.
+        client.RegisterOutgoingMessageHandler((ctx, m) => { if (((byte[])m).Length < 50) ctx.CallNextHandler(ctx, m); });
+        Assert.True(client.Start());
+        try
+        {
+            foreach (var user in new[] { "a", new string('b', 60), "c" })
+                client.Send(new ClientRequestExit { UserID = user });
+            Assert.Equal("a", Assert.IsType<ClientRequestExit>(Next(received)).UserID);
+            Assert.Equal("c", Assert.IsType<ClientRequestExit>(Next(received)).UserID);
+            CustomMessage extra;
+            Assert.False(received.TryTake(out extra, 500));
+        }
+        finally { client.Stop(); server.Stop(); }
+    }
 }

@@ -54,17 +54,19 @@ namespace Pritenor.Net
             if (CurrentHandler != null)
             {
                 // The successor is taken from the chain link, not from context.NextHandler,
-                // because ChainedSocketHandler.Process clears NextHandler on entry.
-                context.NextHandler = CurrentHandler.NextHandler;
-                if (context.NextHandler != null)
+                // because ChainedSocketHandler.Process clears NextHandler on entry. It is kept in
+                // a local, so a later link clearing context.NextHandler does not make this link
+                // look like the end of the chain.
+                ChainedSocketHandler next = CurrentHandler.NextHandler;
+                context.NextHandler = next;
+                if (next != null)
                 {
-                    // The next handler runs synchronously, so Completed below is reached only
-                    // after the rest of the chain has returned.
-                    context.NextHandler.Process(context, message, CurrentStage);
+                    // The next handler runs synchronously; the last link fires Completed.
+                    next.Process(context, message, CurrentStage);
                 }
 
                 // 判断当前管道是否已达到处理管道的结尾，如果已达到，则触发已完成指示器。
-                if (context.NextHandler == null)
+                if (next == null)
                     Completed(message);
             }
         }
