@@ -185,4 +185,29 @@ public class NetTests
         }
         finally { client.Stop(); server.Stop(); }
     }
+
+    [Fact]
+    public void ServerAndConnectorStartAgainAfterStop()
+    {
+        int port = PlayerHarness.FreePort();
+        var server = new SocketServer(new SocketServerConfig(new SocketListenerConfig(IPAddress.Loopback, port)));
+        var accepted = new BlockingCollection<Socket>();
+        // Registered before Start and kept over a restart.
+        server.RegisterConnectionHandler((ctx, socket) => accepted.Add(socket));
+        Assert.True(server.Start());
+        server.Stop();
+        Assert.True(server.Start());
+        try
+        {
+            var connector = new SocketConnector(new SocketConnectorConfig("127.0.0.1", port));
+            for (int i = 0; i < 2; i++)
+            {
+                Assert.True(connector.Start());
+                Next(accepted);
+                connector.Socket.Close();
+                connector.Stop();
+            }
+        }
+        finally { server.Stop(); }
+    }
 }

@@ -25,6 +25,9 @@ namespace Pritenor.Net
                 Logger.Verbose("连接器尝试连接到：" + Configuration.RemoteEndPoint.ToString());
 
             this.Socket = new Socket(Configuration.RemoteEndPoint.AddressFamily, SocketType.Stream, ProtocolType.Tcp);
+            // Stop closes the event, so a Start after Stop makes a new one.
+            if (this.m_autoConnectEvent == null)
+                this.m_autoConnectEvent = new AutoResetEvent(false);
             try
             {
                 this.Socket.SetSocketOption(SocketOptionLevel.Socket, SocketOptionName.KeepAlive, true);
@@ -53,6 +56,8 @@ namespace Pritenor.Net
                 else
                 {
                     if (Logger.IsVerboseEnabled) Logger.Verbose("连接器未能连接到：" + Configuration.RemoteEndPoint.ToString());
+                    // No session takes the socket that failed to connect, so it is closed here.
+                    this.Socket.Close();
                 }
 
                 return result;

@@ -59,6 +59,9 @@ namespace Pritenor.Net
 				if(Logger.IsErrorEnabled)
 					Logger.Error(string.Format("启动监听器时发生异常。套接字：{0}。异常信息：{1}", Configuration.LocalEndPoint, e.Message));
 
+				// The listening socket that failed to start is closed, not left open.
+				this.Socket.Close();
+				this.Socket = null;
 				return false;
 			}
 		}

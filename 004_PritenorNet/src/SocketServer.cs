@@ -87,6 +87,7 @@ namespace Pritenor.Net
 		protected SocketServer()
 		{
 			this.Configuration = new SocketServerConfig(new List<SocketListenerConfig>());
+			this.ConnectionPipeline = new ConnectionPipeline();
 		}
 
 		/// <summary>
@@ -96,6 +97,7 @@ namespace Pritenor.Net
 		public SocketServer(SocketServerConfig config)
 		{
 			this.Configuration = config;
+			this.ConnectionPipeline = new ConnectionPipeline();
 		}
 
 		public SocketServer(int listenPort) : this(new SocketServerConfig(listenPort))
@@ -127,16 +129,14 @@ namespace Pritenor.Net
 		}
 
 		/// <summary>
-		/// Runs on every Start, so each restart builds a new pipeline and new pools; handlers
-		/// registered before Start are therefore not kept.
+		/// Runs on every Start, so each restart builds new pools; the connection pipeline is built
+		/// once by the constructor, so handlers registered before Start or a restart are kept.
 		/// </summary>
 		protected override void Initialize()
 		{
 			base.Initialize();
 
 			this.m_connectionContext = new ConnectionHandlerContext(this);
-
-			this.ConnectionPipeline = new ConnectionPipeline();
 
 			this.m_listeners = new List<SocketListener>();
 			this.m_sessions = new ConcurrentDictionary<int, SocketSession>();
