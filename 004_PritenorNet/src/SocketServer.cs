@@ -269,10 +269,11 @@ namespace Pritenor.Net
 			var session = CreateSession(listener, e.Socket);
 			if (session != null)
 			{
-				OnSessionCreated(session);
-				// The session is added only after OnSessionCreated has run. The key is the socket
-				// handle, so a reused handle replaces the older entry.
+				// The session is added before OnSessionCreated opens it, so a close while it opens
+				// removes it again. The key is the socket handle, so a reused handle replaces the
+				// older entry.
 				m_sessions[session.Id] = session;
+				OnSessionCreated(session);
 			}
 			else
 			{
@@ -304,8 +305,9 @@ namespace Pritenor.Net
 		}
 	
 		/// <summary>
-		/// When the pool is empty a new args object is created, so the pool never blocks; the
-		/// buffer manager still has to supply it a buffer.
+		/// When the pool is empty a new args object is created, so the pool never blocks; only
+		/// such a new args takes a buffer from the buffer manager, because pooled args keep the
+		/// buffer they were given.
 		/// </summary>
 		public override SocketAsyncEventArgs GetAsyncEventArgs(Socket socket)
 		{
@@ -313,11 +315,10 @@ namespace Pritenor.Net
 			if (!this.m_asyncEventArgsPool.TryPop(out arg))
 			{
 				arg = new SocketAsyncEventArgs();
+				this.m_bufferManager.SetBuffer(arg);
 			}
 
 			arg.AcceptSocket = socket;
-
-			this.m_bufferManager.SetBuffer(arg);
 
 			return arg;
 		}
@@ -325,10 +326,10 @@ namespace Pritenor.Net
 		public override void ReleaseAsyncEventArgs(SocketAsyncEventArgs e)
 		{
 			// The socket reference is cleared before the args go back to the pool, so the next
-			// session does not inherit it.
+			// session does not inherit it. The args goes back with its buffer, which therefore
+			// does not return to the buffer manager as well.
 			e.AcceptSocket = null;
 
-			this.m_bufferManager.FreeBuffer(e);
 			this.m_asyncEventArgsPool.Push(e);
 		}
 	}

@@ -554,13 +554,11 @@ namespace Pritenor.Net
 
         public void SetBuffer(SocketAsyncEventArgs args)
         {
-            // Count can drop to zero between this check and TryTake on another thread; buffer
-            // would then be null and SetBuffer gets a null array.
-            if (m_buffers.Count > 0)
+            // TryTake itself tells whether a pooled buffer was left, so another thread taking the
+            // last one cannot leave buffer null.
+            byte[] buffer = null;
+            if (m_buffers.TryTake(out buffer))
             {
-                byte[] buffer = null;
-                m_buffers.TryTake(out buffer);
-
                 args.SetBuffer(buffer, 0, m_bufferSize);
             }
             else
