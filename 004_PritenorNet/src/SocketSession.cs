@@ -184,11 +184,14 @@ namespace Pritenor.Net
 		public virtual void Close()
 		{
 			// The Closing flag stops re-entry when both the receive path and the send path call
-			// Close.
-			if (this.Socket == null || CheckStatus(SessionStatus.Closing))
-				return;
-
-			IncludeStatus(SessionStatus.Closing);
+			// Close. It is tested and set in one compare-and-swap, so only one of them goes on.
+			int status;
+			do
+			{
+				status = m_currentStatusValue;
+				if (this.Socket == null || (status & (int)SessionStatus.Closing) != 0)
+					return;
+			} while (status != Interlocked.CompareExchange(ref m_currentStatusValue, status | (int)SessionStatus.Closing, status));
 
 			if (Closing != null)
 				Closing(this, this.Socket);
@@ -200,10 +203,10 @@ namespace Pritenor.Net
 			// dropped.
 			m_sendingQueue = new ConcurrentQueue<SendingRequest>();
 
-			Interlocked.Exchange(ref m_currentStatusValue, 0);
-
 			if (m_autoSendAsyncEvent != null)
 			{
+				// A request waiting in PerformSend is let go before the event is closed.
+				m_autoSendAsyncEvent.Set();
 				m_autoSendAsyncEvent.Close();
 				m_autoSendAsyncEvent = null;
 			}
@@ -212,6 +215,9 @@ namespace Pritenor.Net
 				Closed(this);
 
 			this.Socket = null;
+
+			// Cleared only once Socket is null, so a second Close cannot pass the check above.
+			Interlocked.Exchange(ref m_currentStatusValue, 0);
 		}
 
 		private void CleanSocketAsyncEventArgs(SocketAsyncEventArgs e)
@@ -361,7 +367,13 @@ namespace Pritenor.Net
 			{
 				if (!this.m_sendingQueue.TryDequeue(out sendingRequest))
 				{
-					break;
+					// A request queued after TryDequeue but before the flag is cleared saw the flag
+					// still set and started no send, so the queue is looked at once more.
+					Interlocked.Exchange(ref m_isSending, 0);
+					if (this.m_sendingQueue.IsEmpty)
+						break;
+					m_isSending = 1;
+					continue;
 				}
 
 				if (m_autoSendAsyncEvent != null)
@@ -394,10 +406,19 @@ namespace Pritenor.Net
 						ProcessSend(e);
 				}
 				catch (ObjectDisposedException)
-				{ }
+				{
+					// The send never started, so ProcessSend will not set the event for the next
+					// request.
+					if (m_autoSendAsyncEvent != null)
+						m_autoSendAsyncEvent.Set();
+				}
 				catch (InvalidOperationException ex)
 				{
 					Debug.WriteLine(ex);
+					if (m_autoSendAsyncEvent != null)
+						m_autoSendAsyncEvent.Set();
+					if (Error != null)
+						Error(this, ex);
 				}
 			}
 
