@@ -509,7 +509,9 @@ namespace Pritenor.Net
             // different loggers do not interleave.
             lock (padlock)
             {
+                Console.ForegroundColor = color;
                 Console.WriteLine(format, arg);
+                Console.ResetColor();
             }
         }
     }

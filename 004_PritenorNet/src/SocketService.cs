@@ -425,9 +425,9 @@ namespace Pritenor.Net
         /// <param name="session"></param>
         protected virtual void OnSessionCreated(SocketSession session)
         {
-            session.Closing += (connection, socket) => OnSessionClosing(connection.LocalEndPoint, socket);
-            session.Closed += (connection) => OnSeesionClosed(connection);
-            session.Error += (connection, exception) => OnSessionError(connection, exception);
+            session.Closing += OnSessionClosing;
+            session.Closed += OnSeesionClosed;
+            session.Error += OnSessionError;
 
             // Handlers are attached before Open so that Closing, Closed and Error raised during or
             // right after opening still reach this service.
@@ -443,17 +443,21 @@ namespace Pritenor.Net
 
         protected virtual void OnSeesionClosed(SocketSession session)
         {
-            // These lambdas are new delegate instances, so removing them does not detach the
-            // handlers added in OnSessionCreated; the session keeps references back to this
-            // service.
-            session.Closing -= (connection, socket) => OnSessionClosing(connection.LocalEndPoint, socket);
-            session.Closed -= (connection) => OnSeesionClosed(connection);
-            session.Error -= (connection, exception) => OnSessionError(connection, exception);
+            // The same methods on the same service were added in OnSessionCreated, so these
+            // removals detach them and the session keeps no references back to this service.
+            session.Closing -= OnSessionClosing;
+            session.Closed -= OnSeesionClosed;
+            session.Error -= OnSessionError;
 
             DecrementConnectionCount();
 
             if (EndSession != null)
                 EndSession(this, session);
+        }
+
+        private void OnSessionClosing(SocketSession session, Socket socket)
+        {
+            OnSessionClosing(session.LocalEndPoint, socket);
         }
 
         protected virtual void OnSessionClosing(System.Net.IPEndPoint localEP, Socket socket)
