@@ -148,4 +148,66 @@ public class NetTests
         partial.Add((byte)0xAC);
         Assert.Throws<EndOfStreamException>(() => partial.ReadVariableInt32(0));
     }
+
+    [Fact]
+    public void ByteBufferRemovesAtAnOffsetAndGrowsFromZeroCapacity()
+    {
+        var b = new ByteBuffer(new byte[] { 0, 1, 2, 3, 4, 5, 6, 7, 8, 9 });
+        b.Remove(2, 4);
+        Assert.Equal(new byte[] { 0, 1, 6, 7, 8, 9 }, b.ToByteArray());
+        b.Remove(4, 2);
+        Assert.Equal(new byte[] { 0, 1, 6, 7 }, b.ToByteArray());
+
+        var zero = new ByteBuffer(0);
+        zero.Add(new byte[] { 1, 2 });
+        Assert.Equal(new byte[] { 1, 2 }, zero.ToByteArray());
+    }
+
+    [Fact]
+    public void EachOutgoingMessageIsSentOnceAndADroppedOneNotAtAll()
+    {
+        int port = PlayerHarness.FreePort();
+        var received = new BlockingCollection<CustomMessage>();
+        var server = StartServer(port, received);
+        var client = new SocketClient("127.0.0.1", port);
+        client.RegisterHandler(new DelimitedPacketCodecHandler());
+        // A second outgoing handler passes short frames on and drops long ones.
+        client.RegisterOutgoingMessageHandler((ctx, m) => { if (((byte[])m).Length < 50) ctx.CallNextHandler(ctx, m); });
+        Assert.True(client.Start());
+        try
+        {
+            foreach (var user in new[] { "a", new string('b', 60), "c" })
+                client.Send(new ClientRequestExit { UserID = user });
+            Assert.Equal("a", Assert.IsType<ClientRequestExit>(Next(received)).UserID);
+            Assert.Equal("c", Assert.IsType<ClientRequestExit>(Next(received)).UserID);
+            CustomMessage extra;
+            Assert.False(received.TryTake(out extra, 500));
+        }
+        finally { client.Stop(); server.Stop(); }
+    }
+
+    [Fact]
+    public void ServerAndConnectorStartAgainAfterStop()
+    {
+        int port = PlayerHarness.FreePort();
+        var server = new SocketServer(new SocketServerConfig(new SocketListenerConfig(IPAddress.Loopback, port)));
+        var accepted = new BlockingCollection<Socket>();
+        // Registered before Start and kept over a restart.
+        server.RegisterConnectionHandler((ctx, socket) => accepted.Add(socket));
+        Assert.True(server.Start());
+        server.Stop();
+        Assert.True(server.Start());
+        try
+        {
+            var connector = new SocketConnector(new SocketConnectorConfig("127.0.0.1", port));
+            for (int i = 0; i < 2; i++)
+            {
+                Assert.True(connector.Start());
+                Next(accepted);
+                connector.Socket.Close();
+                connector.Stop();
+            }
+        }
+        finally { server.Stop(); }
+    }
 }
