@@ -134,4 +134,17 @@ public class ClientTests
         }
         Assert.True(done());
     }
+
+    [Fact]
+    public void AThrowingHandlerOrActionRunsOnceAndTheQueuesGoOn()
+    {
+        var handler = new GameObject("throwing").AddComponent<RecordingHandler>();
+        handler.OnReceive = id => { throw new InvalidOperationException(); };
+        int runs = 0;
+        MsgManager.instance.PostMessage(handler, MsgDef.MSG_MIMIMIZE);
+        ActionManager.instance.PostAction(() => { runs++; throw new InvalidOperationException(); });
+        for (int i = 0; i < 2; i++) { MsgManager.instance.update(); ActionManager.instance.Update(); }
+        Assert.Single(handler.Received);
+        Assert.Equal(1, runs);
+    }
 }

@@ -115,8 +115,16 @@ public class ActionManager{
                     {         
                         
                         // Actions run while holding the queue lock, so a post from another thread
-                        // during dispatch blocks until it finishes.
-                        item();
+                        // during dispatch blocks until it finishes. A throwing action is logged so
+                        // the others still run and the queue is cleared.
+                        try
+                        {
+                            item();
+                        }
+                        catch (Exception e)
+                        {
+                            Debug.LogException(e);
+                        }
 
                     }
 
@@ -133,7 +141,14 @@ public class ActionManager{
                     if (item.Action != null)
                     {
 
-                        item.Action(item.data);
+                        try
+                        {
+                            item.Action(item.data);
+                        }
+                        catch (Exception e)
+                        {
+                            Debug.LogException(e);
+                        }
 
                     }
 

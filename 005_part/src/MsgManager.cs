@@ -80,9 +80,8 @@ public class MsgManager
 	/// </summary>
 	/// <param name="pDelegate"></param>
 	public void registerMsgDelegate( MsgHandler pDelegate ) {
-		// Duplicates are checked only against the live list; a handler registered twice during
-		// dispatch is queued in _vMsgHandlerAdded twice.
-		if (_vMsgHandler.IndexOf(pDelegate) != -1) {
+		// Duplicates are checked against the live list and the handlers waiting to be added.
+		if (_vMsgHandler.IndexOf(pDelegate) != -1 || _vMsgHandlerAdded.IndexOf(pDelegate) != -1) {
 			return;
 		}
 		if ( _bDispatchMsgLocked ) {
@@ -118,13 +117,14 @@ public class MsgManager
 			{
 				foreach(MsgHandler pDelegate in _vMsgHandler)
 				{
-					// A throwing handler is silenced so the other handlers and messages still run.
+					// A throwing handler is logged so the other handlers and messages still run.
 					try
 					{
 						pDelegate.onMessage(pMessage.uMsg, pMessage.msgObj, pMessage.wParam, pMessage.lParam);
 					}
-					catch(System.Exception)
+					catch(System.Exception e)
 					{
+						Debug.LogException(e);
 					}
 				}
 			} 
@@ -132,10 +132,15 @@ public class MsgManager
 		}
 		if ( _vTargetMsgQueue.Count() > 0 ) {
 			foreach(ccTARGETMESSAGE4 pMessage in _vTargetMsgQueue) {
-				// Targeted messages have no try/catch; one exception leaves _bDispatchMsgLocked
-				// true and the queue uncleared, so every later post and registration stays
-				// deferred.
-				pMessage.msgHandler.onMessage(pMessage.tMessage.uMsg, pMessage.tMessage.msgObj, pMessage.tMessage.wParam, pMessage.tMessage.lParam);
+				// Caught as broadcasts are, so the queue is still cleared and the lock released.
+				try
+				{
+					pMessage.msgHandler.onMessage(pMessage.tMessage.uMsg, pMessage.tMessage.msgObj, pMessage.tMessage.wParam, pMessage.tMessage.lParam);
+				}
+				catch(System.Exception e)
+				{
+					Debug.LogException(e);
+				}
 			}
 			_vTargetMsgQueue.Clear();
 		}
