@@ -155,8 +155,8 @@ public class GameTests : IClassFixture<GameHarness>
         player.LogIn();
         var game = (PetVSGameClass)player.Enter(2, "PetVSGameClass");
         string coins = player.Coins();
-        // The joystick's axis: of two tilts in a row JoySticksController takes one.
-        Action<int> axis = lr => { player.Do("axis X axis " + (lr == 0 ? -1 : 1)); player.Do("wait 0.1"); player.Do("axis X axis " + (lr == 0 ? -1 : 1)); };
+        // The joystick's axis: each tilt answers, the first after the scene loads too.
+        Action<int> axis = lr => player.Do("axis X axis " + (lr == 0 ? -1 : 1));
         Assert.True(player.Answer(game, true, axis));
         Assert.True(player.WaitFor(() => game.colliderFlag));
         Assert.Equal(4f, player.Find("PetVSGameClass/obj_colliderPre(Clone)").transform.position.x);   // the enemy on the right is hit

@@ -10,7 +10,7 @@ public class JoySticksController : MonoBehaviour
 
     moveType MoveType;
 
-    bool isCan;
+    bool isCan = true;
 
     // Use this for initialization
     void Awake()
@@ -41,26 +41,24 @@ public class JoySticksController : MonoBehaviour
         isCan = true;
     }
     /// <summary>
-    /// Debounce gate: the first true call closes the gate, and further calls return false until
-    /// SetIsCanResponse reopens it after delayResponseClickTime.
+    /// Debounce gate, open at first: a true call closes the gate, and further calls return false
+    /// until SetIsCanResponse reopens it delayResponseClickTime after the last of them.
     /// </summary>
     public bool Can()
     {
         if (isCan == false)
         {
-            // A repeat call while the reopen is pending cancels it, so the next call schedules a
-            // fresh delay; holding the stick keeps the gate shut.
+            // A repeat call while the reopen is pending starts its delay afresh; holding the
+            // stick keeps the gate shut.
             if (IsInvoking("SetIsCanResponse") == true)
             {
                 CancelInvoke();
             }
-            else
-            {
-                Invoke("SetIsCanResponse", General.InstanceGeneralClasss.delayResponseClickTime);
-            }
+            Invoke("SetIsCanResponse", General.InstanceGeneralClasss.delayResponseClickTime);
             return false;
         }
         isCan = false;
+        Invoke("SetIsCanResponse", General.InstanceGeneralClasss.delayResponseClickTime);
         return true;
     }
     void SetMoveDirection()
