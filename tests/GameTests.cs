@@ -10,7 +10,8 @@ using Xunit;
 
 /// <summary>
 /// The game server on a copy of its data made small: two images a task (four in the forest), every
-/// game open without today's flags; player3 has one coin, player4 no days left.
+/// game open without today's flags; player3 has one coin, player4 no days left, player5 is a girl,
+/// player6 trains in custom mode.
 /// </summary>
 public class GameHarness : PlayerHarness
 {
@@ -25,7 +26,7 @@ public class GameHarness : PlayerHarness
         foreach (JProperty t in d["tasks"]) t.Value["total"] = t.Name == "1" ? 4 : 2;
         var accounts = (JArray)d["accounts"];
         accounts[0]["newtask"]["taskinterestnumber"] = 0;
-        foreach (string who in new[] { "player3", "player4" })
+        foreach (string who in new[] { "player3", "player4", "player5", "player6" })
         {
             var a = (JObject)accounts[0].DeepClone();
             a["uaccount"] = a["user"]["uid"] = who;
@@ -33,6 +34,8 @@ public class GameHarness : PlayerHarness
         }
         accounts[3]["game"]["ugold"] = "1";
         accounts[4]["purchase"]["surplus_days"] = 0;
+        accounts[5]["user"]["usex"] = "女";
+        accounts[6]["singletask"]["utasks"] = "0";
         string file = Path.GetTempFileName();
         File.WriteAllText(file, d.ToString());
         return file;
@@ -162,6 +165,34 @@ public class GameTests : IClassFixture<GameHarness>
         Assert.Equal(4f, player.Find("PetVSGameClass/obj_colliderPre(Clone)").transform.position.x);   // the enemy on the right is hit
         Assert.True(player.WaitFor(() => player.Coins() == "text \"" + (int.Parse(coins.Split('"')[1]) + 1) + "\""));
         player.PlayToEnd(game, axis);
+    }
+
+    [Fact]
+    public void WhacAMoleShowsAGirlTheFemaleCritter()
+    {
+        player.LogIn("player5");
+        var game = (WhacMoleGame)player.Enter(1, "WhacMoleGame");
+        Image critter = game.rect_Squirrel.GetChild(0).GetChild(0).GetComponent<Image>();
+        Assert.True(player.WaitFor(() => game.img_ShowImage.activeSelf));
+        Assert.Equal("地鼠2", critter.sprite.name);
+        Assert.True(player.Answer(game, true, player.Key));
+        Assert.True(player.WaitFor(() => critter.sprite.name == "雌耗子晕"));   // hit: stunned
+        player.PlayToEnd(game, player.Key);
+    }
+
+    // In custom mode the client ends the task after CustomPraticeNum images.
+    [Fact]
+    public void CustomModeEndsAfterItsLastImage()
+    {
+        player.LogIn("player6");
+        player.Do("click MainPlaza/btn_Task0");   // the forest; no task flags name the buttons
+        Assert.True(player.WaitFor(() => (player.Message() ?? "").Contains("光栅"), 30));
+        player.Do("click GlobalDefSceen/obj_MessageBox/_btnOk");
+        GameBaseClass game = player.Find("BirdCtrl").GetComponent<GameBaseClass>();
+        Assert.True(player.Answer(game, true, player.Key));
+        typeof(GameBaseClass).GetField("continueNum", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(game, General.InstanceGeneralClasss.CustomPraticeNum);
+        Assert.False(player.Answer(game, true, player.Key));
+        player.PlayToEnd(game, player.Key);
     }
 
     [Fact]

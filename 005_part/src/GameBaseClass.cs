@@ -244,9 +244,9 @@ public class GameBaseClass : PanelBase
         if (global.Global.PlayerInfo.utaskList.Contains("0"))  //自定义模式
         {
             // The round counter is checked before it is raised, so custom mode plays
-            // CustomPraticeNum + 1 rounds before the game ends. With a limit of 5, rounds 1 to 6
-            // play and the seventh reply ends it.
-            if (continueNum > General.InstanceGeneralClasss.CustomPraticeNum)
+            // CustomPraticeNum rounds before the game ends. With a limit of 5, rounds 1 to 5
+            // play and the sixth reply ends it.
+            if (continueNum >= General.InstanceGeneralClasss.CustomPraticeNum)
             {
                 HandleGameOver();
                 return;
@@ -271,8 +271,10 @@ public class GameBaseClass : PanelBase
         if (!assetBundle.Contains(data.datas.ImageName))
         {
             EagleEyeHelp.EagleEyeHelpClass.WriterLog(string.Format("当前获得的实时图片ID ： {0}", data.datas.ImageName));
-            // An image name missing from the bundle is only logged, so no round starts and nothing
-            // new is requested.
+            // An image name missing from the bundle is logged and another image is asked for,
+            // with no answer (-1) for the one that could not be shown.
+            uresult = "-1";
+            StartRealTimeImage();
             return;
         }
         texture = assetBundle.LoadAsset(data.datas.ImageName) as Texture2D;

@@ -172,7 +172,7 @@ public class WhacMoleGame : GameBaseClass
     private void InitGame()
     {
         IsPetEgg = false;
-        rect_Squirrel.GetChild(0).GetChild(0).GetComponent<Image>().sprite = squirrelSprite[0];
+        rect_Squirrel.GetChild(0).GetChild(0).GetComponent<Image>().sprite = squirrelSprite[Global.PlayerInfo.UserInfos.usex == "女" ? 1 : 0];
         // Height 0 hides the critter so MoveToShowAnimation can grow it out of the hole.
         rect_Squirrel.GetChild(0).GetComponent<RectTransform>().sizeDelta = new Vector2(rect_Squirrel.GetChild(0).GetComponent<RectTransform>().sizeDelta.x, 0);
         rect_hammer.GetChild(0).localRotation = Quaternion.identity;
@@ -468,10 +468,10 @@ public class WhacMoleGame : GameBaseClass
         rect_Squirrel.GetChild(0).GetChild(0).GetComponent<Animator>().Stop();
         iTween.Stop(rect_Squirrel.GetChild(0).GetChild(0).gameObject);
         rect_Squirrel.GetChild(0).GetChild(0).GetComponent<RectTransform>().rotation = Quaternion.identity;
-        // Egg rounds keep the egg sprite; otherwise the first stunned sprite is used.
+        // Egg rounds keep the egg sprite; otherwise the stunned sprite of the player's sex is used.
         if (!IsPetEgg)
         {
-            rect_Squirrel.GetChild(0).GetChild(0).GetComponent<Image>().sprite = squirrelSuccessSprite[0];
+            rect_Squirrel.GetChild(0).GetChild(0).GetComponent<Image>().sprite = squirrelSuccessSprite[Global.PlayerInfo.UserInfos.usex == "女" ? 1 : 0];
         }
     }
     private void FailResult()
