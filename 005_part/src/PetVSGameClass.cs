@@ -244,11 +244,12 @@ public class PetVSGameClass : GameBaseClass
     /// </summary>
     IEnumerator DelayResetAnimation(float _XDirectionValue)//延时重置动画
     {
+        // The Animator enters the state that MainPetAttachAnimation played only at its next update,
+        // so the length is read a frame later, when it is the attack clip's.
+        yield return null;
         float waitTime = 0;
         if (_XDirectionValue<0)//判断方向是不是从右到左
         {
-            // Reads the state length at call time, which is the attack clip just started by
-            // MainPetAttachAnimation.
             waitTime = img_rightPet.transform.GetChild(0).GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).length;//获取动画的播放时间
         }else if (_XDirectionValue > 0) //判断方向是不是从左到右
         {
@@ -362,8 +363,13 @@ public class PetVSGameClass : GameBaseClass
     {
         obj_ChosePetEffect.GetComponent<RectTransform>().SetParent(go.GetComponent<RectTransform>());
         obj_ChosePetEffect.GetComponent<RectTransform>().localPosition = Vector3.zero;
-        // A new highlight instance is added under the effect each round and existing ones stay.
+        // The round before's highlight goes, so one instance stays under the effect.
+        if (choseEffect != null)
+        {
+            Destroy(choseEffect.gameObject);
+        }
         Transform _transform = Instantiate(obj_ChoseEffectPre.transform);
+        choseEffect = _transform;
         _transform.SetParent(obj_ChosePetEffect.transform);
         _transform.localScale = new Vector3(300,150,1);
         _transform.localPosition = new Vector3(0,-100,-2);
@@ -456,6 +462,7 @@ public class PetVSGameClass : GameBaseClass
     private Sprite failSprite;
     private Sprite successSprite;
     private string myChosePetName;
+    private Transform choseEffect;
     private bool myMoveFlag;
     [HideInInspector]
     public bool colliderFlag;
