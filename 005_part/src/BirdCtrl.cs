@@ -166,7 +166,7 @@ public class BirdCtrl : GameBaseClass
         playerScore = playerScore <= 0 ? 0 : playerScore;
         txt_Glod.text = playerScore + string.Empty;
 
-        if (!obj_Birds[index] && obj_Birds[index].GetComponent<iTween>() != null)
+        if (obj_Birds[index] && obj_Birds[index].GetComponent<iTween>() != null)
         {
             iTween.Stop(obj_Birds[index]);
         }

@@ -56,8 +56,12 @@ public class BubbleCtrl : MonoBehaviour
     //创建气泡
     void CreateBubble()
     {
-        // 3 or 4 bubbles per batch. Assigning this array drops the references to the previous
-        // batch, so the timer in Update can no longer destroy it.
+        // 3 or 4 bubbles per batch. The previous batch is destroyed first, so a batch the timer in
+        // Update has not reached yet is not left behind when this array is replaced.
+        if (obj_Bubble != null)
+        {
+            DestroyBubble();
+        }
         int _num = UnityEngine.Random.Range(3, 5);
         obj_Bubble = new GameObject[_num];
         for (int i = 0; i < obj_Bubble.Length; i++)

@@ -33,6 +33,13 @@ public class ClientEvent
         _listeners[eventName] = callbacks + callback;
     }
 
+    public void RemoveEventListener(EventTypeCode eventName, EventCallback callback)
+    {
+        EventCallback callbacks;
+        if (_listeners.TryGetValue(eventName, out callbacks))
+            _listeners[eventName] = callbacks - callback;
+    }
+
     public void DispatchEvent(EventTypeCode eventName, object[] eventValue)
     {
         lock (_events)

@@ -103,8 +103,8 @@ public class GameCommon : MonoBehaviour
         txt_Glod = txt_GetGlod;
     }
     /// <summary>
-    /// Resets the progress fill and restores the tip to full scale, so each game starts with the
-    /// tip open even if it was closed before.
+    /// Resets the progress fill and restores the tip to full scale with its reopen button hidden,
+    /// so each game starts with the tip open even if it was closed before.
     /// </summary>
     public void ShowGameCommon()
     {
@@ -117,6 +117,7 @@ public class GameCommon : MonoBehaviour
         txt_TipText.text = txt_TipText.text.Replace("\\n","\n");
         Debug.Log("  txt_TipText.text = " + global.Global.PlayerInfo.unowtaskprompt);
         obj_Tip.GetComponent<RectTransform>().localScale = new Vector3(1, 1, 1);
+        btn_ShowTip.gameObject.SetActive(false);
 
     }
     /// <summary>

@@ -93,13 +93,15 @@ using UnityEngine.UI;
                     if (birdDirection > 15)
                     {
                         later = new Vector3[3] { startPosition[posIndex], midPosition[posIndex], endPosition[posIndex] };
-                        obj_OtherFish[fishIndex].GetComponent<Fish>().lastPos = obj_OtherFish[fishIndex].GetComponent<RectTransform>().position = startPosition[posIndex];
+                        obj_OtherFish[fishIndex].GetComponent<RectTransform>().position = startPosition[posIndex];
                     }
                     else
                     {
                         later = new Vector3[3] { endPosition[posIndex], midPosition[posIndex], startPosition[posIndex] };
-                        obj_OtherFish[fishIndex].GetComponent<Fish>().lastPos = obj_OtherFish[fishIndex].GetComponent<RectTransform>().position = endPosition[posIndex];
+                        obj_OtherFish[fishIndex].GetComponent<RectTransform>().position = endPosition[posIndex];
                     }
+                    // The lanes are world positions; lastPos is compared with the local position.
+                    obj_OtherFish[fishIndex].GetComponent<Fish>().lastPos = obj_OtherFish[fishIndex].GetComponent<RectTransform>().localPosition;
                     obj_OtherFish[fishIndex].SetActive(true);
                     // One pass lasts 15 to 25 seconds and is shared by every fish launched in this
                     // call.

@@ -171,7 +171,7 @@ public class PetRoomPanel : PanelBase
             return;
         }
         currentPetID = index;
-        img_PetName.sprite = ResourcesManage.Instance().sp_AllPetName[currentPetID];
+        img_PetName.sprite = ResourcesManage.Instance().sp_AllPetName[Global.PlayerInfo.pet[index].index];
         // The choice is saved per account by prefixing the key with the account name.
         PlayerPrefs.SetInt(Global.PlayerInfo.account+"ChoosePet", index);
         img_CurrentPet.GetComponent<Animator>().Stop();

@@ -48,6 +48,11 @@ public class SocketHandle : MsgHandler, ISocketHandle
     }
     void OnDestroy()
     {
+        ClientEvent.instance.RemoveEventListener(EventTypeCode.SocketConnect, OnConnect);
+        ClientEvent.instance.RemoveEventListener(EventTypeCode.SocketReceive, OnMessageIncome);
+        ClientEvent.instance.RemoveEventListener(EventTypeCode.SocketClose, OnClose);
+        ClientEvent.instance.RemoveEventListener(EventTypeCode.SocketError, OnException);
+        ClientEvent.instance.RemoveEventListener(EventTypeCode.SocketConnectTimeout, OnConnectTimeOut);
         MsgManager.instance.unregisterMsgDelegate(this);
         Close(false);
     }

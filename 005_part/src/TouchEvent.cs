@@ -89,8 +89,8 @@ public class TouchEvent : MonoBehaviour
                     currentPos = Input.touches[Input.touchCount - 1].position;
                 }
 
-                // touchMoveType is kept from earlier swipes, so a touch ending with no horizontal
-                // movement repeats the last direction.
+                // touchMoveType is cleared once handled, so a touch ending with no horizontal
+                // movement turns no page.
                 if (touchMoveType == TouchMoveType.Left)
                 {
                     OnLeftPage();
@@ -99,6 +99,7 @@ public class TouchEvent : MonoBehaviour
                 {
                     OnRightPage();
                 }
+                touchMoveType = TouchMoveType.Default;
             }
         }
     }

@@ -161,10 +161,10 @@ public class VoiceControl : PanelBase {
 		public void PlayGameSound(string _name){
 				AudioClip ac =  Resources.Load<AudioClip> ("Music/GameSound/" + _name);
 		if (ac != null) {
-			// Two sources let effects overlap: a playing clip is moved to source 2 and the new one
-			// starts on source 1, so source 2's earlier sound is cut off.
+			// Two sources let effects overlap: a playing clip is moved to source 2 (from its start)
+			// and the new one starts on source 1, so source 2's earlier sound is cut off.
 			if (obj_GameSound1.GetComponent<AudioSource> ().isPlaying) {
-				obj_GameSound2.GetComponent<AudioSource> ().clip = ac;
+				obj_GameSound2.GetComponent<AudioSource> ().clip = obj_GameSound1.GetComponent<AudioSource> ().clip;
 				obj_GameSound2.GetComponent<AudioSource> ().Play ();
 			}
 			obj_GameSound1.GetComponent<AudioSource> ().clip = ac;
