@@ -60,7 +60,8 @@ public class ClientEvent
                 ev = _events.Dequeue();
             }
             EventCallback callbacks;
-            if (_listeners.TryGetValue(ev.sEventName, out callbacks))
+            // An event whose listeners were all removed (RemoveEventListener) has none to call.
+            if (_listeners.TryGetValue(ev.sEventName, out callbacks) && callbacks != null)
                 callbacks(ev);
         }
     }
