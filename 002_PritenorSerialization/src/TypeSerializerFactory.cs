@@ -272,8 +272,7 @@ namespace Pritenor.Serialization
 
         public static bool IsSupported(Type type)
         {
-            bool Isuppper = type.IsDefined(typeof(PacketContractAttribute), false);
-            return Isuppper;
+            return type.IsDefined(typeof(PacketContractAttribute), false);
         }
 
         public static bool CanSerialize(int typeCode)
