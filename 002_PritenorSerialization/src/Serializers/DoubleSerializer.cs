@@ -25,13 +25,11 @@ namespace Pritenor.Serialization.Serializers
 
         public static double Read(Stream stream)
         {
-            double d;
             byte[] buffer = new byte[8];
             ReadFully(stream, buffer, 8);
             if (!BinarySerializer.IsLittleEndian)
                 Array.Reverse(buffer);
-            d = BitConverter.ToDouble(buffer, 0);
-            return d;
+            return BitConverter.ToDouble(buffer, 0);
         }
 
         public static void Write(Stream stream, double value)
