@@ -53,9 +53,8 @@ namespace Pritenor.Serialization.Serializers
         {
             //读取字符的方法返回一个int，因为末尾出要返回-1表示流到末尾了，即从流中读不到
             //byte类型无法返回-1
-            int num = 0;
-            long position;
-            position = position = 0L;
+            int charCount = 0;
+            long position = 0L;
             if (stream.CanSeek)
             {
                 position = stream.Position;
@@ -69,20 +68,20 @@ namespace Pritenor.Serialization.Serializers
                 this.m_singleChar = new char[1];
             }
             Decoder decoder = this.m_encoding.GetDecoder();
-            while (num == 0)
+            while (charCount == 0)
             {
                 int numBytes = this.m_byteCount;
-                int num3 = stream.ReadByte();
-                this.m_charBytes[0] = (byte)num3;
-                if (num3 == -1)
+                int nextByte = stream.ReadByte();
+                this.m_charBytes[0] = (byte)nextByte;
+                if (nextByte == -1)
                 {
                     numBytes = 0;
                 }
                 if (numBytes == 2)
                 {
-                    num3 = stream.ReadByte();
-                    this.m_charBytes[1] = (byte)num3;
-                    if (num3 == -1)
+                    nextByte = stream.ReadByte();
+                    this.m_charBytes[1] = (byte)nextByte;
+                    if (nextByte == -1)
                     {
                         numBytes = 1;
                     }
@@ -93,7 +92,7 @@ namespace Pritenor.Serialization.Serializers
                 }
                 try
                 {
-                    num = decoder.GetChars(this.m_charBytes, 0, numBytes, this.m_singleChar, 0);
+                    charCount = decoder.GetChars(this.m_charBytes, 0, numBytes, this.m_singleChar, 0);
                 }
                 catch
                 {
@@ -104,7 +103,7 @@ namespace Pritenor.Serialization.Serializers
                     throw;
                 }
             }
-            if (num == 0)
+            if (charCount == 0)
             {
                 return -1;
             }
