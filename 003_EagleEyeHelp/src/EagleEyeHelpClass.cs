@@ -59,15 +59,15 @@ namespace EagleEyeHelp
 
         public static string WriterLog(string str)
         {
-            StringBuilder temp = new StringBuilder();
+            StringBuilder entry = new StringBuilder();
             try
             {
                 //创建文件
-                temp.AppendLine("****************************输出文本****************************");
+                entry.AppendLine("****************************输出文本****************************");
                 // This is local time, formatted with the current culture.
-                temp.AppendLine("【出现时间】：" + DateTime.Now.ToString());
-                temp.AppendLine(str);
-                temp.AppendLine("***************************************************************");
+                entry.AppendLine("【出现时间】：" + DateTime.Now.ToString());
+                entry.AppendLine(str);
+                entry.AppendLine("***************************************************************");
 
                 // The relative path resolves against the current working directory. Append creates
                 // the file if it is missing.
@@ -75,7 +75,7 @@ namespace EagleEyeHelp
                 System.IO.StreamWriter sw = new System.IO.StreamWriter(fs);
                 // WriteLine adds a line break after the entry's own final one, so entries end up
                 // separated by a blank line.
-                sw.WriteLine(temp.ToString());
+                sw.WriteLine(entry.ToString());
                 sw.Close();
                 fs.Close();
             }
@@ -86,7 +86,7 @@ namespace EagleEyeHelp
 
             // The entry is built before the file is opened, so the formatted text is returned even
             // when the write fails.
-            return temp.ToString();
+            return entry.ToString();
         }
     }
 }
