@@ -818,7 +818,7 @@ namespace Pritenor.Net
         public void Send(byte[] packet)
         {
             if (IsRunning && m_session != null)
-                m_session.Send((object)packet);
+                m_session.Send(packet);
         }
 
         #endregion 数据发送

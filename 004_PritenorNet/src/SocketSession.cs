@@ -217,7 +217,7 @@ namespace Pritenor.Net
 			this.Socket = null;
 
 			// Cleared only once Socket is null, so a second Close cannot pass the check above.
-			Interlocked.Exchange(ref m_currentStatusValue, 0);
+			ResetStatus();
 		}
 
 		private void CleanSocketAsyncEventArgs(SocketAsyncEventArgs e)
@@ -335,7 +335,7 @@ namespace Pritenor.Net
 		{
 			byte[] packet = new byte[count];
 			System.Buffer.BlockCopy(buffer, offset, packet, 0, count);
-			Send((object)packet);
+			Send(packet);
 		}
 
 		internal virtual void ProcessSendingRequest(SendingRequest request)
