@@ -351,7 +351,6 @@ namespace Pritenor.Net
         /// </summary>
         public int GetVariableByteCount(uint value)
         {
-            int num = 1;
             if (value <= 0x7fu)
                 return 1;
             if (value <= 0x3fffu)
@@ -362,7 +361,7 @@ namespace Pritenor.Net
                 return 4;
             if (value <= 0xffffffffu)
                 return 5;
-            return num;
+            return 1;
         }
 
         /// <summary>
