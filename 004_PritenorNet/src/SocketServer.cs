@@ -291,8 +291,8 @@ namespace Pritenor.Net
 		/// </summary>
 		protected override void OnSeesionClosed(SocketSession session)
 		{
-			SocketSession temp;
-			m_sessions.TryRemove(session.Id, out temp);
+			SocketSession removed;
+			m_sessions.TryRemove(session.Id, out removed);
 
 			base.OnSeesionClosed(session);
 
