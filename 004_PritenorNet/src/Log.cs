@@ -534,7 +534,7 @@ namespace Pritenor.Net
         public static void AtLevel(LogLevel level, string message)
         {
             // Routes through the logger's SetLevel, which dispatches on the given level.
-            EmptyLog().SetLevel(level, message);
+            CurrentLog().SetLevel(level, message);
         }
 
         /// <summary>
@@ -543,7 +543,7 @@ namespace Pritenor.Net
         /// <param name="message">要记录的消息。</param>
         public static void Verbose(string message)
         {
-            EmptyLog().Verbose(message);
+            CurrentLog().Verbose(message);
         }
 
         /// <summary>
@@ -552,7 +552,7 @@ namespace Pritenor.Net
         /// <param name="message">要记录的消息。</param>
         public static void Trace(string message)
         {
-            EmptyLog().Trace(message);
+            CurrentLog().Trace(message);
         }
 
         /// <summary>
@@ -561,7 +561,7 @@ namespace Pritenor.Net
         /// <param name="message">要记录的消息。</param>
         public static void Debug(string message)
         {
-            EmptyLog().Debug(message);
+            CurrentLog().Debug(message);
         }
 
         /// <summary>
@@ -570,7 +570,7 @@ namespace Pritenor.Net
         /// <param name="message">要记录的消息。</param>
         public static void Info(string message)
         {
-            EmptyLog().Info(message);
+            CurrentLog().Info(message);
         }
 
         /// <summary>
@@ -579,7 +579,7 @@ namespace Pritenor.Net
         /// <param name="message">要记录的消息。</param>
         public static void Warn(string message)
         {
-            EmptyLog().Warn(message);
+            CurrentLog().Warn(message);
         }
 
         /// <summary>
@@ -588,7 +588,7 @@ namespace Pritenor.Net
         /// <param name="message">要记录的消息。</param>
         public static void Error(string message)
         {
-            EmptyLog().Error(message);
+            CurrentLog().Error(message);
         }
 
         /// <summary>
@@ -597,7 +597,7 @@ namespace Pritenor.Net
         /// <param name="message">要记录的消息。</param>
         public static void Fatal(string message)
         {
-            EmptyLog().Fatal(message);
+            CurrentLog().Fatal(message);
         }
 
         /// <summary>
@@ -767,7 +767,7 @@ namespace Pritenor.Net
         /// <param name="type">其名称将用于为给定日志记录器标记记录项的类型。</param>
         public static ILog For(Type type)
         {
-            return EmptyLog().For(type);
+            return CurrentLog().For(type);
         }
 
         /// <summary>
@@ -775,7 +775,7 @@ namespace Pritenor.Net
         /// </summary>
         public static bool IsVerboseEnabled
         {
-            get { return EmptyLog().IsVerboseEnabled; }
+            get { return CurrentLog().IsVerboseEnabled; }
         }
 
         /// <summary>
@@ -783,7 +783,7 @@ namespace Pritenor.Net
         /// </summary>
         public static bool IsTraceEnabled
         {
-            get { return EmptyLog().IsTraceEnabled; }
+            get { return CurrentLog().IsTraceEnabled; }
         }
 
         /// <summary>
@@ -791,7 +791,7 @@ namespace Pritenor.Net
         /// </summary>
         public static bool IsDebugEnabled
         {
-            get { return EmptyLog().IsDebugEnabled; }
+            get { return CurrentLog().IsDebugEnabled; }
         }
 
         /// <summary>
@@ -799,7 +799,7 @@ namespace Pritenor.Net
         /// </summary>
         public static bool IsInfoEnabled
         {
-            get { return EmptyLog().IsInfoEnabled; }
+            get { return CurrentLog().IsInfoEnabled; }
         }
 
         /// <summary>
@@ -807,7 +807,7 @@ namespace Pritenor.Net
         /// </summary>
         public static bool IsWarnEnabled
         {
-            get { return EmptyLog().IsWarnEnabled; }
+            get { return CurrentLog().IsWarnEnabled; }
         }
 
         /// <summary>
@@ -815,7 +815,7 @@ namespace Pritenor.Net
         /// </summary>
         public static bool IsErrorEnabled
         {
-            get { return EmptyLog().IsErrorEnabled; }
+            get { return CurrentLog().IsErrorEnabled; }
         }
 
         /// <summary>
@@ -823,7 +823,7 @@ namespace Pritenor.Net
         /// </summary>
         public static bool IsFatalEnabled
         {
-            get { return EmptyLog().IsFatalEnabled; }
+            get { return CurrentLog().IsFatalEnabled; }
         }
 
         /// <summary>
@@ -832,13 +832,13 @@ namespace Pritenor.Net
         /// <param name="instance">要获取其类型的类实例，用作日志项中的标记的一部分。</param>
         public static ILog For(object instance)
         {
-            return EmptyLog().For(instance);
+            return CurrentLog().For(instance);
         }
 
         /// <summary>
         /// 获取当前的 <see cref="Pritenor.Net.ILog"/>，若未指定则返回空日志记录器。
         /// </summary>
-        private static ILog EmptyLog()
+        private static ILog CurrentLog()
         {
             // Read on every call, so a logger assigned later takes effect immediately. Callers
             // never see null.
