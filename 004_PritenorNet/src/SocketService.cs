@@ -571,13 +571,6 @@ namespace Pritenor.Net
             }
         }
 
-        public void FreeBuffer(SocketAsyncEventArgs args)
-        {
-            // Any buffer is accepted back, including ones allocated when the bag was empty, so the
-            // pool can grow beyond bufferNum.
-            m_buffers.Add(args.Buffer);
-        }
-
         public void Clear()
         {
             byte[] buffer = null;
