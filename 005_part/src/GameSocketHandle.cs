@@ -49,7 +49,7 @@ public class GameSocketHandle : SocketCallback
 	{
         try
         {
-            if (cm.wMainCmdID == 2)
+            if (cm.wMainCmdID == Message.CommondID.CommondId.MDM_GAMESERVERTOCLIENT)
             {
 				switch (cm.wSubCmdID)
                 {

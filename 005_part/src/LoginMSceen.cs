@@ -166,10 +166,10 @@ public class LoginMSceen : PanelBase
                 
                 txt_Tip.text = "当前网络状况太差了\n请换个时间再开始吧！";
                 break;
-            case 11:
+            case MsgDef.MSG_MIMIMIZE:
                 Minimize();
                 break;
-            case 23:
+            case MessageIDLibrary.ConsumeNotPlay:
                 gameObject.SetActive(true);
                 StartCoroutine(WebServers.Instance().UpGameInfo("POST", null, null,  (int)pMsgObj));
                 break;
@@ -230,11 +230,11 @@ public class LoginMSceen : PanelBase
         btn_PCMinimize.gameObject.SetActive(true);
         btn_Minimize.onClick.AddListener(() =>
         {
-            MsgManager.instance.PostMessage(11,null, null, null);
+            MsgManager.instance.PostMessage(MsgDef.MSG_MIMIMIZE,null, null, null);
         });
         btn_PCMinimize.onClick.AddListener(() =>
         {
-            MsgManager.instance.PostMessage(11,null, null, null);
+            MsgManager.instance.PostMessage(MsgDef.MSG_MIMIMIZE,null, null, null);
         });
         txt_Tip.text = "当前网络状况非常好\n抓紧时间开始吧！";
         img_CatGirl.gameObject.SetActive(false);
