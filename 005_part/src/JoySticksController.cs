@@ -116,12 +116,12 @@ public class JoySticksController : MonoBehaviour
         // Only left and right are posted; up and down moves are computed but produce no message.
         if (MoveType == moveType.leftMove)
         {
-            MsgManager.instance.PostMessage((int)Msg.MSG_MAIN_COLUMN_LEFT, null, null, null);
+            MsgManager.instance.PostMessage(Msg.MSG_MAIN_COLUMN_LEFT, null, null, null);
             General.CustomDebug("左方向←《《《《《《《《《《《《《《《《");
         }
         else if (MoveType == moveType.rightMove)
         {
-            MsgManager.instance.PostMessage((int)Msg.MSG_MAIN_COLUMN_RIGHT, null, null, null);
+            MsgManager.instance.PostMessage(Msg.MSG_MAIN_COLUMN_RIGHT, null, null, null);
             General.CustomDebug("右方向→《《《《《《《《《《《《《《《《");
         }
         // Reset each frame so one accepted tilt yields one message.

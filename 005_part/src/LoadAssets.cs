@@ -87,7 +87,7 @@ public class LoadAssets
             Debug.Log("www.error :" + www.error);
             Caching.CleanCache();
 
-            MsgManager.instance.PostMessage((int)Msg.MSG_DOWNLOAD_ERROR, resoucesName);
+            MsgManager.instance.PostMessage(Msg.MSG_DOWNLOAD_ERROR, resoucesName);
             yield break;
         }
         

@@ -132,7 +132,7 @@ public class LoginMSceen : PanelBase
     {
         if (Input.GetKeyDown(KeyCode.Escape))
         {
-            MsgManager.instance.PostMessage((int) MsgDef.MSG_DESTORY_APPLICATION,null, null, null);
+            MsgManager.instance.PostMessage(MsgDef.MSG_DESTORY_APPLICATION,null, null, null);
         }
     }
 
@@ -146,23 +146,23 @@ public class LoginMSceen : PanelBase
     {
         switch (uMsg)
         {
-            case (int) MsgDef.MSG_LOGIN:
+            case MsgDef.MSG_LOGIN:
 
                 sp_butterfly.SetActive(false);
                 IsLoginRequest = (bool) pMsgObj;
                 SetShowMask();
                 LoadUserInfo();
                 break;
-            case (int)MsgDef.MSG_WEBHANDLE_FINISH:
+            case MsgDef.MSG_WEBHANDLE_FINISH:
                 
                 txt_Tip.text = "当前网络状况非常好\n抓紧时间开始吧！";
                 sp_butterfly.SetActive(true);
                 break;
                 
-            case (int)MsgDef.MSG_DESTORY_APPLICATION:
+            case MsgDef.MSG_DESTORY_APPLICATION:
                 OnExit();
                 break;
-            case (int) MsgDef.MSG_WEBHANDLE_ERROR:
+            case MsgDef.MSG_WEBHANDLE_ERROR:
                 
                 txt_Tip.text = "当前网络状况太差了\n请换个时间再开始吧！";
                 break;

@@ -252,7 +252,7 @@ public class LoginPanel : PanelBase
                 Debug.Log("已获取AccreditData的信息");
                 //登录成功
                 Global.GlobalSC.ShowToast("正在加载个人信息……");
-                MsgManager.instance.PostMessage((int) MsgDef.MSG_LOGIN,true, null, null);
+                MsgManager.instance.PostMessage(MsgDef.MSG_LOGIN,true, null, null);
                 General.InstanceGeneralClasss.IsCurrentLoginDay = System.DateTime.Now.ToString("yyyy-MM-dd");
                 PlayerPrefs.SetString("CurrentLoginDay", General.InstanceGeneralClasss.IsCurrentLoginDay);
             }

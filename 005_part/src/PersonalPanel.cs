@@ -606,12 +606,12 @@ public class PersonalPanel : PanelBase
             // The names sent are what gets stored, not edits made while the request was pending.
             Global.PlayerInfo.UserInfos.urname = info.urname;
             Global.PlayerInfo.UserInfos.ulname = info.ulname;
-            MsgManager.instance.PostMessage((int)MsgID.RefreshNickName, true);
+            MsgManager.instance.PostMessage(MsgID.RefreshNickName, true);
         }
 
         Global.GlobalSC.ShowMessage(backInfo.message, 0, true);
 
-        MsgManager.instance.PostMessage((int)MsgID.ChangePacientInfoClick);//修改用户信息后再点击一下保存按钮，以获取到正确的单双眼类型
+        MsgManager.instance.PostMessage(MsgID.ChangePacientInfoClick);//修改用户信息后再点击一下保存按钮，以获取到正确的单双眼类型
     }
 
     public void OnClose()

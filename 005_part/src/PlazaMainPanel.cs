@@ -22,7 +22,7 @@ public class PlazaMainPanel : PanelBase
     private void Start()
     {
         MsgManager.instance.registerMsgDelegate(this);
-        MsgManager.instance.PostMessage((int)MsgDefine.PLAZA_MAIN_INIT, null);
+        MsgManager.instance.PostMessage(MsgDefine.PLAZA_MAIN_INIT, null);
     }
 
 
@@ -40,7 +40,7 @@ public class PlazaMainPanel : PanelBase
     {
         switch (uMsg)
         {
-            case (int)MsgDefine.HALL_CHANGE_ACCOUNT:
+            case MsgDefine.HALL_CHANGE_ACCOUNT:
                 HidePanel();
                 // The login scene is loaded additively before this scene is unloaded, so at least
                 // one scene stays loaded during the switch.
@@ -51,7 +51,7 @@ public class PlazaMainPanel : PanelBase
                 Resources.UnloadUnusedAssets();
                 GC.Collect();
                 break;
-            case (int)MsgDefine.PLAZA_MAIN_INIT:
+            case MsgDefine.PLAZA_MAIN_INIT:
                 break;
             default:
                 break;

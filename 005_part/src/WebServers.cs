@@ -186,9 +186,9 @@ public class WebServers : MonoBehaviour
         Global.GlobalSC.ShowMessage("您好，当前网络不稳定\n请返回主界面重新开始任务\n此情况不影响治疗，请放心使用！", 0, true, () =>
          {
              Global.GlobalSC.CancelloadResouce();
-             MsgManager.instance.PostMessage((int)MessageType.OnExitStortyPage);
+             MsgManager.instance.PostMessage(MessageType.OnExitStortyPage);
              this.StopAllCoroutines();
-             MsgManager.instance.PostMessage((int)MessageType.OnSingleHistoryToggle, false);
+             MsgManager.instance.PostMessage(MessageType.OnSingleHistoryToggle, false);
          });
     }
     void ShowNetworkTimeoutOnGetVision()
@@ -1317,7 +1317,7 @@ public class WebServers : MonoBehaviour
                     if (back.code.Equals("2000") && back.data)
                     {
                         Global.PlayerInfo.gold.Num += getGlod;
-                        MsgManager.instance.PostMessage((int)MessageType.UpAccountInfo, null);
+                        MsgManager.instance.PostMessage(MessageType.UpAccountInfo, null);
                     }
                     if (action != null)
                     {
@@ -1367,7 +1367,7 @@ public class WebServers : MonoBehaviour
                     if (back.code.Equals("2000") && back.data)
                     {
                         Global.PlayerInfo.gold.Num += getGlod;
-                        MsgManager.instance.PostMessage((int)MessageType.UpAccountInfo, null);
+                        MsgManager.instance.PostMessage(MessageType.UpAccountInfo, null);
                     }
                     if (action != null)
                     {
