@@ -604,11 +604,11 @@ public class MatchPanel : PanelBase
                 // the blocks use.
                 if (j % 2 == 0)
                 {
-                    matchBGTexture2D.SetPixel(i, j, new Color32((byte)200, (byte)0, (byte)0, (byte)255));
+                    matchBGTexture2D.SetPixel(i, j, new Color32(200, 0, 0, 255));
                 }
                 else
                 {
-                    matchBGTexture2D.SetPixel(i, j, new Color32((byte)0, (byte)0, (byte)0, (byte)255));
+                    matchBGTexture2D.SetPixel(i, j, new Color32(0, 0, 0, 255));
                 }
             }
         }
@@ -634,11 +634,11 @@ public class MatchPanel : PanelBase
                     {
                         // Even rows carry red VrCritical and odd rows carry none. Green is the
                         // same on both, so pixel (0,0) reports the block's green level.
-                        ClickTexture2D[i].SetPixel(j, k, new Color32((byte)VrCritical, (byte)(green - ColorSpacing * i), 0, (byte)255));
+                        ClickTexture2D[i].SetPixel(j, k, new Color32(VrCritical, (byte)(green - ColorSpacing * i), 0, 255));
                     }
                     else
                     {
-                        ClickTexture2D[i].SetPixel(j, k, new Color32((byte)0, (byte)(green - ColorSpacing * i), 0, (byte)255));
+                        ClickTexture2D[i].SetPixel(j, k, new Color32(0, (byte)(green - ColorSpacing * i), 0, 255));
                     }
                 }
             }
@@ -671,11 +671,11 @@ public class MatchPanel : PanelBase
                 {
                     if (k % 2 == 0)
                     {
-                        ClickTexture2D[i].SetPixel(j, k, new Color32((byte)VrCritical, 0, (byte)(blue - ColorSpacing * i), 255));
+                        ClickTexture2D[i].SetPixel(j, k, new Color32(VrCritical, 0, (byte)(blue - ColorSpacing * i), 255));
                     }
                     else
                     {
-                        ClickTexture2D[i].SetPixel(j, k, new Color32((byte)0, 0, (byte)(blue - ColorSpacing * i), 255));
+                        ClickTexture2D[i].SetPixel(j, k, new Color32(0, 0, (byte)(blue - ColorSpacing * i), 255));
                     }
                 }
             }

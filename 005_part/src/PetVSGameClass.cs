@@ -73,7 +73,7 @@ public class PetVSGameClass : GameBaseClass
                 MainPetAttachAnimation(img_leftPet);//播放主动方的攻击动画
                 // For the player's shot the x scale target grows with pet level, e.g. level 2
                 // gives 2.5 and level 1 gives 1.5, the same as the opponent's fixed 1.5.
-                StartCoroutine(SendGun(5.5f, 0.5f, (float)petLevel + 0.5f));//播放子弹动画
+                StartCoroutine(SendGun(5.5f, 0.5f, petLevel + 0.5f));//播放子弹动画
                 break;
             case "1":
                 SetChoseEffectPos(img_rightPet.gameObject);
