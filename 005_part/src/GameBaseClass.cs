@@ -41,7 +41,7 @@ public class GameBaseClass : PanelBase
             }
         }
     }
-    private string gameId = (0).ToString();
+    private string gameId = "0";
     /// <summary>
     /// In custom mode the getter always returns "0" whatever was set. The setter also switches
     /// background music for "1" to "4" and leaves it unchanged for any other value.
@@ -59,13 +59,13 @@ public class GameBaseClass : PanelBase
         set
         {
             gameId = value;
-            if (value == (1).ToString())
+            if (value == "1")
             { global.Global.GlobalSC.PlayBackGroundSound("树林"); }
-            else if (value == (2).ToString())
+            else if (value == "2")
             { global.Global.GlobalSC.PlayBackGroundSound("打地鼠"); }
-            else if (value == (3).ToString())
+            else if (value == "3")
             { global.Global.GlobalSC.PlayBackGroundSound("竞技"); }
-            else if (value == (4).ToString())
+            else if (value == "4")
             { global.Global.GlobalSC.PlayBackGroundSound("捕鱼"); }
         }
     }
