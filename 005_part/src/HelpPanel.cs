@@ -186,7 +186,7 @@ public class HelpPanel : PanelBase {
     {
         // Any code other than "2000" shows the server message and leaves the cache and text
         // unchanged.
-        if (back.code != "2000")
+        if (back.code != General.InstanceGeneralClasss.rightCode)
         {
             global.Global.GlobalSC.ShowMessage(back.message, 0, true);
             return;

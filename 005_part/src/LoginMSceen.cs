@@ -335,7 +335,7 @@ public class LoginMSceen : PanelBase
     {
         if (back != null)
         {
-            if (back.code.Equals("2000"))
+            if (back.code.Equals(General.InstanceGeneralClasss.rightCode))
             {
                 Global.PlayerInfo.diamond.Num = int.Parse(back.data.uNoTrainTimeForInterest);
                 Global.PlayerInfo.chip.Num = Global.PlayerInfo.diamond.Num * 3;
@@ -373,7 +373,7 @@ public class LoginMSceen : PanelBase
 
     private void LoadUserInfoBack(uLoadUserInfoBack back)
     {
-        if (back.code.Equals("2000"))
+        if (back.code.Equals(General.InstanceGeneralClasss.rightCode))
         {
             Global.PlayerInfo.UserInfos = back.data;
             if (Global.PlayerInfo.UserInfos.uoverspreadeye == 0)
@@ -402,7 +402,7 @@ public class LoginMSceen : PanelBase
     private void LoadGameDataBack(uvLoadGameDataInfoBack back)
     {
 		Global.GlobalSC.HideToast();
-        if (back.code.Equals("2000"))
+        if (back.code.Equals(General.InstanceGeneralClasss.rightCode))
         {
             if (back.data.ugold != null)
             {

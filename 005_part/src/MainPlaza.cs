@@ -292,7 +292,7 @@ public class MainPlaza : PanelBase
     {
         if (back != null)
         {
-            if (back.code.Equals("2000"))
+            if (back.code.Equals(General.InstanceGeneralClasss.rightCode))
             {//更新消费钻石次数
                 // The server value must parse as an int, or this throws. The chip count is always
                 // shown as three times the diamond count.
@@ -326,7 +326,7 @@ public class MainPlaza : PanelBase
     /// <param name="back"></param>
     private void LoadUserInfoBack(uLoadUserInfoBack back)
     {
-        if (back.code.Equals("2000"))
+        if (back.code.Equals(General.InstanceGeneralClasss.rightCode))
         {
             Global.PlayerInfo.UserInfos = back.data;
             Global.GlobalSC.ShowToast("正在加载游戏信息……", 0);
@@ -346,7 +346,7 @@ public class MainPlaza : PanelBase
     private void LoadGameDataBack(uvLoadGameDataInfoBack back)
     {
         Global.GlobalSC.HideToast();
-        if (back.code.Equals("2000"))
+        if (back.code.Equals(General.InstanceGeneralClasss.rightCode))
         {
             if (back.data.ugold != null)
             {
@@ -1010,7 +1010,7 @@ public class MainPlaza : PanelBase
     /// <param name="back"></param>
     private void ShowIphoneEyeDistance(GetIphponeNUMInfoBack back)
     {
-        if (back.code.Equals("2000"))
+        if (back.code.Equals(General.InstanceGeneralClasss.rightCode))
         {
             //有iPhpne信息像素
             General.InstanceGeneralClasss.pixelLengh = General.InstanceGeneralClasss.GetPixelLengh(back.data.uTaskDistance);

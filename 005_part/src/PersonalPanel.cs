@@ -601,7 +601,7 @@ public class PersonalPanel : PanelBase
     {
         // The server code "2000" marks success. Local names and the nickname refresh message are
         // updated only then, while the server's message is shown in every case.
-        if (backInfo.code.Equals("2000"))
+        if (backInfo.code.Equals(General.InstanceGeneralClasss.rightCode))
         {
             // The names sent are what gets stored, not edits made while the request was pending.
             Global.PlayerInfo.UserInfos.urname = info.urname;

@@ -129,7 +129,7 @@ public class PetRoomPanel : PanelBase
     {
         // Any code other than "2000" counts as a rejection. The stored deltas are then subtracted
         // from hp, level and gold to restore the values from before the feed.
-        if (!back.code.Equals("2000"))
+        if (!back.code.Equals(General.InstanceGeneralClasss.rightCode))
         {
             if (obj != null)
             {

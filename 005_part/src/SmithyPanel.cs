@@ -126,7 +126,7 @@ public class SmithyPanel : PanelBase
     {
         // Any code other than "2000" rolls back the level and gold using the stored deltas. The
         // display is refreshed either way.
-        if (!back.code.Equals("2000"))
+        if (!back.code.Equals(General.InstanceGeneralClasss.rightCode))
         {
             if (obj != null)
             {

@@ -492,7 +492,7 @@ public class StartPageMain : MonoBehaviour {
         Global.GlobalSC.HideToast();
         // Any code other than "2000" shows the server message and stops here, leaving the login
         // scene unloaded and the start button ready for another try.
-        if (uv.code != "2000")
+        if (uv.code != General.InstanceGeneralClasss.rightCode)
         {
             btn_StartMianExe.interactable = true;
             Global.GlobalSC.ShowMessage(uv.message, 0, true);

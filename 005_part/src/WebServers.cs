@@ -51,12 +51,12 @@ public class WebServers : MonoBehaviour
     private void GetVersionBack(umVersionBack data)
     {
         umVersionBack team = data;
-        if (team.code != "2000")
+        if (team.code != General.InstanceGeneralClasss.rightCode)
         {
             CancelInvoke("NoticeWebNetBad");
         }
         Global.GlobalSC.HideToast();
-        if (team.code != "2000")
+        if (team.code != General.InstanceGeneralClasss.rightCode)
         {
             Global.GlobalSC.ShowMessage(team.message,0, true, ReturnStartPage);
             return;
@@ -1314,7 +1314,7 @@ public class WebServers : MonoBehaviour
                     Debug.Log(w.error);
                     Debug.Log(w.text);
                     uvUpGameInfoBack back = JsonConvert.DeserializeObject<uvUpGameInfoBack>(w.text);
-                    if (back.code.Equals("2000") && back.data)
+                    if (back.code.Equals(General.InstanceGeneralClasss.rightCode) && back.data)
                     {
                         Global.PlayerInfo.gold.Num += getGlod;
                         MsgManager.instance.PostMessage(MessageType.UpAccountInfo, null);
@@ -1364,7 +1364,7 @@ public class WebServers : MonoBehaviour
                 {
                     uvUpGameInfoBack back = JsonConvert.DeserializeObject<uvUpGameInfoBack>(w.text);
                     Debug.Log(w.text);
-                    if (back.code.Equals("2000") && back.data)
+                    if (back.code.Equals(General.InstanceGeneralClasss.rightCode) && back.data)
                     {
                         Global.PlayerInfo.gold.Num += getGlod;
                         MsgManager.instance.PostMessage(MessageType.UpAccountInfo, null);
