@@ -363,11 +363,11 @@ public class BirdCtrl : GameBaseClass
 
     private void StartBirdAni(GameObject obj)
     {
-        int num = General.InstanceGeneralClasss.GetRandomObject().Next(0, 50);
+        int side = General.InstanceGeneralClasss.GetRandomObject().Next(0, 50);
 
         float moveDirection = 0;
         float angel = 0;
-        if (num < 25)//left
+        if (side < 25)//left
         {
             // Birds start half the screen width plus 100 px beyond an edge, converted to world
             // units, so they enter and leave off screen.

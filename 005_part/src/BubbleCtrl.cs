@@ -44,11 +44,11 @@ public class BubbleCtrl : MonoBehaviour
     void ShowBubble()
     {
         // Range with ints excludes the upper bound, so this gives 2 to 5 bubbles.
-        int num = UnityEngine.Random.Range(2, 6);
-        for (int i = 0; i < num; i++)
+        int bubbleCount = UnityEngine.Random.Range(2, 6);
+        for (int i = 0; i < bubbleCount; i++)
         {
-            int num1 = UnityEngine.Random.Range(0, 5);
-            obj_Bubble[num1].SetActive(true);
+            int bubbleIndex = UnityEngine.Random.Range(0, 5);
+            obj_Bubble[bubbleIndex].SetActive(true);
             ScalToLarge(obj_Bubble[i]);
         }
     }

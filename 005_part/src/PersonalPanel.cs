@@ -474,23 +474,23 @@ public class PersonalPanel : PanelBase
     {
         // Format "F1" shows one decimal, so 12.345 shows as "12.3".
         txt_FrequencyTest.text = Global.EyeScore.FrequencyTest.ToString("F1");
-        float num = (float)Global.EyeScore.FrequencyTest;
+        float score = (float)Global.EyeScore.FrequencyTest;
         // Here the bar itself is resized with a fixed height of 19. Unlike SetTextContent, no
         // clamping happens, so scores outside [0, max] give a negative bar or one wider than 400.
-        img_FrequencyTest.rectTransform.sizeDelta = new Vector2(400 * (num / General.InstanceGeneralClasss.FrequencyTestResultsMaxScore), 19);
+        img_FrequencyTest.rectTransform.sizeDelta = new Vector2(400 * (score / General.InstanceGeneralClasss.FrequencyTestResultsMaxScore), 19);
         txt_CurveArea.text = Global.EyeScore.CSFCurveTest.ToString("F1");
-        num = (float)Global.EyeScore.CSFCurveTest;
-        img_CurveArea.rectTransform.sizeDelta = new Vector2(400 * (num / General.InstanceGeneralClasss.CSFCurveTestMaxScore), 19);
+        score = (float)Global.EyeScore.CSFCurveTest;
+        img_CurveArea.rectTransform.sizeDelta = new Vector2(400 * (score / General.InstanceGeneralClasss.CSFCurveTestMaxScore), 19);
 
         txt_CursorSensitivityTest.text = Global.EyeScore.CursorSensitivityTest.ToString("F1");
-        num = (float)Global.EyeScore.CursorSensitivityTest;
-        img_CursorSensitivityTest.rectTransform.sizeDelta = new Vector2(400 * (num / General.InstanceGeneralClasss.CursorSensitivityTestResultsMaxScore), 19);
+        score = (float)Global.EyeScore.CursorSensitivityTest;
+        img_CursorSensitivityTest.rectTransform.sizeDelta = new Vector2(400 * (score / General.InstanceGeneralClasss.CursorSensitivityTestResultsMaxScore), 19);
         txt_GratingNoiseRemovalTes.text = Global.EyeScore.GratingNoiseRemovalTest.ToString("F1");
-        num = (float)Global.EyeScore.GratingNoiseRemovalTest;
-        img_GratingNoiseRemovalTest.rectTransform.sizeDelta = new Vector2(400 * (num / General.InstanceGeneralClasss.GratingNoiseRemovalTestResultsMaxScore), 19);
+        score = (float)Global.EyeScore.GratingNoiseRemovalTest;
+        img_GratingNoiseRemovalTest.rectTransform.sizeDelta = new Vector2(400 * (score / General.InstanceGeneralClasss.GratingNoiseRemovalTestResultsMaxScore), 19);
         txt_BarNoiseRemovalTest.text = Global.EyeScore.BarNoiseRemovalTest.ToString("F1");
-        num = (float)Global.EyeScore.BarNoiseRemovalTest;
-        img_BarNoiseRemovalTest.rectTransform.sizeDelta = new Vector2(400 * (num / General.InstanceGeneralClasss.BarNoiseRemovalTestMaxScore), 19);
+        score = (float)Global.EyeScore.BarNoiseRemovalTest;
+        img_BarNoiseRemovalTest.rectTransform.sizeDelta = new Vector2(400 * (score / General.InstanceGeneralClasss.BarNoiseRemovalTestMaxScore), 19);
 
     }
     #endregion
