@@ -510,8 +510,8 @@ public class SelfNum {
             throw new System.ArgumentException();
         }
         
-        // The loop handles every stored character except the leftmost; line 650 adds that one at
-        // the highest power of ten.
+        // The loop handles every stored character except the leftmost; the step after the loop
+        // adds that one at the highest power of ten.
         while( ( len = len - 1 ) >= 1 )
         {
             var res = num2 % 10;
