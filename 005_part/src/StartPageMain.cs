@@ -485,17 +485,16 @@ public class StartPageMain : MonoBehaviour {
     /// <summary>
     /// 获取版本回答
     /// </summary>
-    private void GetVersionBack(umVersionBack data)
+    private void GetVersionBack(umVersionBack back)
     {
-        umVersionBack uv = data;
         CancelInvoke("NoticeWebNetBad");
         Global.GlobalSC.HideToast();
         // Any code other than "2000" shows the server message and stops here, leaving the login
         // scene unloaded and the start button ready for another try.
-        if (uv.code != General.InstanceGeneralClasss.rightCode)
+        if (back.code != General.InstanceGeneralClasss.rightCode)
         {
             btn_StartMianExe.interactable = true;
-            Global.GlobalSC.ShowMessage(uv.message, 0, true);
+            Global.GlobalSC.ShowMessage(back.message, 0, true);
             return;
         }
         // The notice is shown while nothing is stored (or "No1"); it is then replaced with
@@ -506,7 +505,7 @@ public class StartPageMain : MonoBehaviour {
             PlayerPrefs.SetString("No1", "NoNo1");
         }
         //如果版本号不同则更新
-        if (uv.data != General.InstanceGeneralClasss.Version && General.InstanceGeneralClasss.Version != string.Empty)
+        if (back.data != General.InstanceGeneralClasss.Version && General.InstanceGeneralClasss.Version != string.Empty)
         {
             StartCoroutine(GameUpdate.Instance().PCUpdate());
         }

@@ -48,17 +48,16 @@ public class WebServers : MonoBehaviour
         System.GC.Collect();
     }
 
-    private void GetVersionBack(umVersionBack data)
+    private void GetVersionBack(umVersionBack back)
     {
-        umVersionBack team = data;
-        if (team.code != General.InstanceGeneralClasss.rightCode)
+        if (back.code != General.InstanceGeneralClasss.rightCode)
         {
             CancelInvoke("NoticeWebNetBad");
         }
         Global.GlobalSC.HideToast();
-        if (team.code != General.InstanceGeneralClasss.rightCode)
+        if (back.code != General.InstanceGeneralClasss.rightCode)
         {
-            Global.GlobalSC.ShowMessage(team.message,0, true, ReturnStartPage);
+            Global.GlobalSC.ShowMessage(back.message,0, true, ReturnStartPage);
             return;
         }
         if (PlayerPrefs.GetString("No1", "No1").Equals("No1"))
@@ -66,7 +65,7 @@ public class WebServers : MonoBehaviour
             Global.GlobalSC.ShowMessage("为保证训练顺利，请卸载或关闭360等检测工具！");
             PlayerPrefs.SetString("No1", "NoNo1");
         }
-        if (team.data != General.InstanceGeneralClasss.Version && General.InstanceGeneralClasss.Version!=string.Empty)
+        if (back.data != General.InstanceGeneralClasss.Version && General.InstanceGeneralClasss.Version!=string.Empty)
         {
             StartCoroutine(GameUpdate.Instance().PCUpdate());
         }
