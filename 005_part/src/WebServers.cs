@@ -1169,13 +1169,12 @@ public class WebServers : MonoBehaviour
     /// <returns></returns>
     public IEnumerator UpGameInfo(string requsetType, Action<uvUpGameInfoBack, object> action = null, object obj = null, int getGlod = 0)
     {
-        GameDataInfo targe = new GameDataInfo();
-        targe.ugold = (Global.PlayerInfo.gold.Num + getGlod) > 0 ? (Global.PlayerInfo.gold.Num + getGlod).ToString() : 0.ToString();//更改金币
-        targe.upackage = Global.PlayerInfo.pet.Count.ToString();
-        targe.uarmslevel1 = Global.PlayerInfo.item_lvl[0].Num.ToString();
-        targe.uarmslevel2 = Global.PlayerInfo.item_lvl[1].Num.ToString();
-        targe.uarmslevel3 = Global.PlayerInfo.item_lvl[2].Num.ToString();
-        GameDataInfo msg = targe;
+        GameDataInfo msg = new GameDataInfo();
+        msg.ugold = (Global.PlayerInfo.gold.Num + getGlod) > 0 ? (Global.PlayerInfo.gold.Num + getGlod).ToString() : 0.ToString();//更改金币
+        msg.upackage = Global.PlayerInfo.pet.Count.ToString();
+        msg.uarmslevel1 = Global.PlayerInfo.item_lvl[0].Num.ToString();
+        msg.uarmslevel2 = Global.PlayerInfo.item_lvl[1].Num.ToString();
+        msg.uarmslevel3 = Global.PlayerInfo.item_lvl[2].Num.ToString();
         Type htype = typeof(GameDataInfo);
         for (int i = 0; i < Global.PlayerInfo.pet.Count; i++)
         {
