@@ -36,7 +36,7 @@ public class BirdCtrl : GameBaseClass
 
     void Start()
     {
-        GameId = 1.ToString();
+        GameId = "1";
 
         base.Start();
         InitScene();

@@ -31,7 +31,7 @@ using UnityEngine.UI;
 
         void Start()
         {
-            GameId = 4.ToString();
+            GameId = "4";
             base.Start();
             Init();
             InitScene();

@@ -38,7 +38,7 @@ public class PetVSGameClass : GameBaseClass
     void Start()
     {
         // Set before base.Start so the base class already has this game's id when it runs.
-        GameId = 3.ToString();
+        GameId = "3";
         base.Start();
         LoadResources();
         InitGameScenc();

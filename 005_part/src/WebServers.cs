@@ -1170,7 +1170,7 @@ public class WebServers : MonoBehaviour
     public IEnumerator UpGameInfo(string requsetType, Action<uvUpGameInfoBack, object> action = null, object obj = null, int getGlod = 0)
     {
         GameDataInfo msg = new GameDataInfo();
-        msg.ugold = (Global.PlayerInfo.gold.Num + getGlod) > 0 ? (Global.PlayerInfo.gold.Num + getGlod).ToString() : 0.ToString();//更改金币
+        msg.ugold = (Global.PlayerInfo.gold.Num + getGlod) > 0 ? (Global.PlayerInfo.gold.Num + getGlod).ToString() : "0";//更改金币
         msg.upackage = Global.PlayerInfo.pet.Count.ToString();
         msg.uarmslevel1 = Global.PlayerInfo.item_lvl[0].Num.ToString();
         msg.uarmslevel2 = Global.PlayerInfo.item_lvl[1].Num.ToString();

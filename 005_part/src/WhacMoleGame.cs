@@ -40,7 +40,7 @@ public class WhacMoleGame : GameBaseClass
 
     void Start()
     {
-        GameId = 2.ToString();
+        GameId = "2";
         base.Start();
         InitScence();
         InitGameSprite();
