@@ -35,10 +35,8 @@ namespace ResolutionLibrary
             using (Graphics graphics = Graphics.FromHwnd(IntPtr.Zero))
             {
                 float dpiX;
-                float dpiY;
 
                 dpiX = graphics.DpiX;
-                dpiY = graphics.DpiY;
 
                 return dpiX;
             }
@@ -49,10 +47,8 @@ namespace ResolutionLibrary
             SetProcessDPIAware();
             using (Graphics graphics = Graphics.FromHwnd(IntPtr.Zero))
             {
-                float dpiX;
                 float dpiY;
 
-                dpiX = graphics.DpiX;
                 dpiY = graphics.DpiY;
 
                 return dpiY;
