@@ -100,16 +100,16 @@ namespace CommonLibraryTests
             Assert.Equal(45.0 / 60, SingleUserInfo.GetCorrectRate(u));
             Assert.Equal(0.5, SingleUserInfo.GetCompleteProgress(u, 45));
             Assert.Equal(1, SingleUserInfo.GetCompleteProgress(u, 200));
-            int num;
-            Assert.Equal(7, PublicTools.GetCSFMaxCutoffFrequencyLog2(u, out num)); // 5.5 rounds up to 6, capped at 5
-            Assert.Equal(5, num);
+            int cutoffFrequencyLog2;
+            Assert.Equal(7, PublicTools.GetCSFMaxCutoffFrequencyLog2(u, out cutoffFrequencyLog2)); // 5.5 rounds up to 6, capped at 5
+            Assert.Equal(5, cutoffFrequencyLog2);
 
             // Right eye current on a repeat day: its out-of-range cutoff is clamped too.
             var r = BuildUser(UserRow(Today, 1, 9.5));
             Assert.Equal(CurrentEyeType.RightEye, r.CurrentEye);
             Assert.Equal(3.0, r.CutoffFrequencyLog2);
-            Assert.Equal(5, PublicTools.GetCSFMaxCutoffFrequencyLog2(r, out num));
-            Assert.Equal(3, num);
+            Assert.Equal(5, PublicTools.GetCSFMaxCutoffFrequencyLog2(r, out cutoffFrequencyLog2));
+            Assert.Equal(3, cutoffFrequencyLog2);
         }
 
         [Fact]

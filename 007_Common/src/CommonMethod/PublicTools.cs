@@ -413,15 +413,15 @@ namespace Common.CommonMethod
         /// 获取CSF任务对应的最大截止频率阶数
         /// </summary>
         /// <param name="userInfo"></param>
-        /// <param name="num"></param>
+        /// <param name="cutoffFrequencyLog2"></param>
         /// <returns></returns>
-        public static int GetCSFMaxCutoffFrequencyLog2(SingleUserInfo userInfo, out int num)
+        public static int GetCSFMaxCutoffFrequencyLog2(SingleUserInfo userInfo, out int cutoffFrequencyLog2)
         {
             // Levels above 5 are capped at 5. Levels 4 and 5 give 7, 1 to 3 give 5, and 0 or below
             // keep the starting 7.
-            num = userInfo.GetintCutoffFrequencyLog2 > 5 ? 5 : userInfo.GetintCutoffFrequencyLog2;
+            cutoffFrequencyLog2 = userInfo.GetintCutoffFrequencyLog2 > 5 ? 5 : userInfo.GetintCutoffFrequencyLog2;
             int innerMaxStairswellOrder = 7;
-            switch ((int)num)
+            switch (cutoffFrequencyLog2)
             {
                 case 5:
                     innerMaxStairswellOrder = 7;
