@@ -321,20 +321,20 @@ namespace Common.CommonMethod
             switch (clientVision)
             {
                 case ClientVision.CommonProfession:
-                    return 1;
+                    return (int)ClientToDB.CommonProfession;
                     break;
                 case ClientVision.CustomizedProfession:
-                    return 3;
+                    return (int)ClientToDB.CustomizedProfession;
                     break;
                 case ClientVision.CommonFunPC:
                 case ClientVision.CommonFunAndroid:
                 case ClientVision.CommonFuniOS:
-                    return 0;
+                    return (int)ClientToDB.CommonFun;
                     break;
                 case ClientVision.CustomizedFunPC:
                 case ClientVision.CustomizedFunAndroid:
                 case ClientVision.CustomizedFuniOS:
-                    return 2;
+                    return (int)ClientToDB.CustomizedFun;
                     break;
                 default:
                     return 0;
@@ -349,16 +349,16 @@ namespace Common.CommonMethod
             // Reverses GetVersionByClientVision; an unknown number gives an empty name.
             switch (type)
             {
-                case 1:
+                case (int)ClientToDB.CommonProfession:
                     result = "普通专业版";
                     break;
-                case 3:
+                case (int)ClientToDB.CustomizedProfession:
                     result = "定制专业版";
                     break;
-                case 0:
+                case (int)ClientToDB.CommonFun:
                     result = "普通趣味版";
                     break;
-                case 2:
+                case (int)ClientToDB.CustomizedFun:
                     result = "定制趣味版";
                     break;
                 default:
