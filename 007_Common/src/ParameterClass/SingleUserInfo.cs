@@ -370,7 +370,7 @@ namespace Common.ParameterClass
 
             info.FrontTaskIndex = -1;
             // Default eye switching period. It is used only when the eyeCycle argument is 0.
-            info.EyeSwitchingCycle = 14;
+            info.EyeSwitchingCycle = GlobalDef.EyeSwitchingCycle;
 
             info.SingleComplateProgresses = new List<SingleComplateProgress>();
             // A DBNull EyeType falls back to EyeType.NoCover. Any other value is cast without
@@ -663,13 +663,13 @@ namespace Common.ParameterClass
         /// </summary>
         public static int[] GetRandomTask()
         {
-            List<int> temp = new List<int> { 1, 2, 3, 4 };
+            List<int> pool = new List<int> { 1, 2, 3, 4 };
             int[] result = new int[3];
             var random = PublicTools.GetRandom();
             for (int i = 0; i < result.Length; i++)
             {
-                result[i] = temp[random.Next(0, temp.Count)];
-                temp.Remove(result[i]);
+                result[i] = pool[random.Next(0, pool.Count)];
+                pool.Remove(result[i]);
 
             }
             return result;
@@ -693,16 +693,16 @@ namespace Common.ParameterClass
         public static int GetCurrentTask(SingleUserInfo userInfo)
         {
             int result = 1;
-            int num = 0;
+            int finishedCount = 0;
             foreach (var item in userInfo.TaskToComplateInfos)
             {
                 if (!(item.TotalCount > (item.CorrectCount + item.ErrorCount)))
                 {
                     result++;
-                    num++;
+                    finishedCount++;
                 }
             }
-            if (num >= userInfo.singleTaskNum && userInfo.singleTaskNum > 0)
+            if (finishedCount >= userInfo.singleTaskNum && userInfo.singleTaskNum > 0)
                 return -1;
             return result;
         }
@@ -739,9 +739,9 @@ namespace Common.ParameterClass
                 complateCount += item.ErrorCount;
                 totalCount += item.TotalCount;
             }
-            var temp = totalCount == 0 ? 0 : (double)ComplateCount / totalCount;
+            var progress = totalCount == 0 ? 0 : ComplateCount / totalCount;
 
-            return temp > 1 ? 1 : temp;
+            return progress > 1 ? 1 : progress;
         }
 
         public static double CurrentTaskCompleteProgress()
@@ -846,8 +846,8 @@ namespace Common.ParameterClass
         /// </summary>
         public override bool Equals(object obj)
         {
-            var temp = obj as TaskTrainInfo;
-            return temp != null && this.Name.Equals(temp.Name);
+            var other = obj as TaskTrainInfo;
+            return other != null && this.Name.Equals(other.Name);
         }
 
         public override int GetHashCode()
