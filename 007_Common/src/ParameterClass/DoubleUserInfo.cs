@@ -433,8 +433,7 @@ namespace Common.ParameterClass
                 case DoubleType.STP:
                     return GlobalDef.Stereopsis;
             }
-            // This is the same text as GlobalDef.NoButtonTask, not a null reference.
-            return "null";
+            return GlobalDef.NoButtonTask;
         }
 
         /// <summary>
@@ -543,15 +542,15 @@ namespace Common.ParameterClass
             if (correntCount + errorCount == 0)
                 return 0;
             
-            double temp = correntCount / (correntCount + errorCount);
+            double correctRate = correntCount / (correntCount + errorCount);
 
-            if (temp >= 0.9)
+            if (correctRate >= 0.9)
                 return 2;
-            else if (temp < 0.9 && temp >= 0.75)
+            else if (correctRate < 0.9 && correctRate >= 0.75)
                 return 1;
-            else if (temp < 0.75 && temp >= 0.6)
+            else if (correctRate < 0.75 && correctRate >= 0.6)
                 return 0;
-            else if (temp < 0.6 && temp >= 0.3)
+            else if (correctRate < 0.6 && correctRate >= 0.3)
                 return -1;
             else
                 return -2;
