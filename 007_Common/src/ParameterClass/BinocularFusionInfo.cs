@@ -22,22 +22,22 @@ namespace Common.ParameterClass
         /// </summary>
         public static BinocularFusionInfo GetBinocularFusionInfoByDataRow(DataRow dr)
         {
-            BinocularFusionInfo temp = new BinocularFusionInfo();
+            BinocularFusionInfo info = new BinocularFusionInfo();
             // Convert.ToString turns DBNull into an empty string, so a null task id or image name
             // yields "" instead of failing.
-            temp.BFID = System.Convert.ToString(dr["u_double_bf_task_id"]);
-            temp.ImageName = System.Convert.ToString(dr["u_image_name"]);
+            info.BFID = System.Convert.ToString(dr["u_double_bf_task_id"]);
+            info.ImageName = System.Convert.ToString(dr["u_image_name"]);
             // Each Min/Max pair is copied as stored; nothing here checks that Min is not greater
             // than Max.
-            temp.SChangeIndex = System.Convert.ToInt32(dr["u_s_change_index"]);
-            temp.SChangeMin = System.Convert.ToInt32(dr["u_s_change_min"]);
-            temp.SChangeMax = System.Convert.ToInt32(dr["u_s_change_max"]);
-            temp.PChangeIndex = System.Convert.ToInt32(dr["u_p_change_index"]);
-            temp.PChangeMin = System.Convert.ToInt32(dr["u_p_change_min"]);
-            temp.PChangeMax = System.Convert.ToInt32(dr["u_p_change_max"]);
-            temp.RGBIndex = System.Convert.ToInt32(dr["u_rgb_index"]);
-            temp.TrialCount = System.Convert.ToInt32(dr["u_trial_count"]);
-            return temp;
+            info.SChangeIndex = System.Convert.ToInt32(dr["u_s_change_index"]);
+            info.SChangeMin = System.Convert.ToInt32(dr["u_s_change_min"]);
+            info.SChangeMax = System.Convert.ToInt32(dr["u_s_change_max"]);
+            info.PChangeIndex = System.Convert.ToInt32(dr["u_p_change_index"]);
+            info.PChangeMin = System.Convert.ToInt32(dr["u_p_change_min"]);
+            info.PChangeMax = System.Convert.ToInt32(dr["u_p_change_max"]);
+            info.RGBIndex = System.Convert.ToInt32(dr["u_rgb_index"]);
+            info.TrialCount = System.Convert.ToInt32(dr["u_trial_count"]);
+            return info;
         }
     }
 }

@@ -29,30 +29,30 @@ namespace Common.ParameterClass
         /// </summary>
         public static BinocularSimultaneousPerceptionInfo GetBinocularSimultaneousPerceptionInfoByDataRow(DataRow dr)
         {
-            BinocularSimultaneousPerceptionInfo temp = new BinocularSimultaneousPerceptionInfo();
+            BinocularSimultaneousPerceptionInfo info = new BinocularSimultaneousPerceptionInfo();
             // The column name here is u_double_bsf_task_id, not u_double_bf_task_id as in the
             // fusion record.
-            temp.BSPID = System.Convert.ToString(dr["u_double_bsf_task_id"]);
-            temp.BorderName = System.Convert.ToString(dr["u_border_name"]);
-            temp.BorderChangeIndex = System.Convert.ToInt32(dr["u_border_change_index"]);
-            temp.BorderChangeMin = System.Convert.ToInt32(dr["u_border_change_min"]);
-            temp.BorderChangeMax = System.Convert.ToInt32(dr["u_border_change_max"]);
-            temp.BorderRGBIndex = System.Convert.ToInt32(dr["u_border_rgb_index"]);
-            temp.ContentName = System.Convert.ToString(dr["u_content_name"]);
+            info.BSPID = System.Convert.ToString(dr["u_double_bsf_task_id"]);
+            info.BorderName = System.Convert.ToString(dr["u_border_name"]);
+            info.BorderChangeIndex = System.Convert.ToInt32(dr["u_border_change_index"]);
+            info.BorderChangeMin = System.Convert.ToInt32(dr["u_border_change_min"]);
+            info.BorderChangeMax = System.Convert.ToInt32(dr["u_border_change_max"]);
+            info.BorderRGBIndex = System.Convert.ToInt32(dr["u_border_rgb_index"]);
+            info.ContentName = System.Convert.ToString(dr["u_content_name"]);
             // The property ContentEqualBorderIndex is read from u_equal_border_index, which has no
             // "content" prefix, so a rename must keep this mapping.
-            temp.ContentEqualBorderIndex = System.Convert.ToInt32(dr["u_equal_border_index"]);
-            temp.ContentChangeIndex = System.Convert.ToInt32(dr["u_content_change_index"]);
-            temp.ContentChangeMin = System.Convert.ToInt32(dr["u_content_change_min"]);
-            temp.ContentChangeMax = System.Convert.ToInt32(dr["u_content_change_max"]);
-            temp.ContentRGBIndex = System.Convert.ToInt32(dr["u_content_rgb_index"]);
+            info.ContentEqualBorderIndex = System.Convert.ToInt32(dr["u_equal_border_index"]);
+            info.ContentChangeIndex = System.Convert.ToInt32(dr["u_content_change_index"]);
+            info.ContentChangeMin = System.Convert.ToInt32(dr["u_content_change_min"]);
+            info.ContentChangeMax = System.Convert.ToInt32(dr["u_content_change_max"]);
+            info.ContentRGBIndex = System.Convert.ToInt32(dr["u_content_rgb_index"]);
             // Offset ranges are copied unvalidated; a Min above its Max passes through unchanged.
-            temp.LevelOffsetMin = System.Convert.ToInt32(dr["u_level_offset_min"]);
-            temp.LevelOffsetMax = System.Convert.ToInt32(dr["u_level_offset_max"]);
-            temp.VerticalOffsetMin = System.Convert.ToInt32(dr["u_vertical_offset_min"]);
-            temp.VerticalOffsetMax = System.Convert.ToInt32(dr["u_vertical_offset_max"]);
-            temp.TrialCount = System.Convert.ToInt32(dr["u_trial_count"]);
-            return temp;
+            info.LevelOffsetMin = System.Convert.ToInt32(dr["u_level_offset_min"]);
+            info.LevelOffsetMax = System.Convert.ToInt32(dr["u_level_offset_max"]);
+            info.VerticalOffsetMin = System.Convert.ToInt32(dr["u_vertical_offset_min"]);
+            info.VerticalOffsetMax = System.Convert.ToInt32(dr["u_vertical_offset_max"]);
+            info.TrialCount = System.Convert.ToInt32(dr["u_trial_count"]);
+            return info;
         }
     }
 }

@@ -18,14 +18,14 @@ namespace Common.ParameterClass
         /// </summary>
         public static DayTaskInfo GetDayTaskInfokByDataRow(DataRow dr)
         {
-            DayTaskInfo temp = new DayTaskInfo();
-            temp.Day = Convert.ToInt32(dr["u_day"]);
-            temp.TaskInfoID = Convert.ToString(dr["u_task_info_id"]);
+            DayTaskInfo info = new DayTaskInfo();
+            info.Day = Convert.ToInt32(dr["u_day"]);
+            info.TaskInfoID = Convert.ToString(dr["u_task_info_id"]);
             // Null task id columns become empty strings, so an empty id means no task of that
             // kind.
-            temp.TwoTaskInfoId = Convert.ToString(dr["u_two_task_info_id"]);
-            temp.TaskType =(Commmon.Enum.SQLTaskType) Convert.ToInt32(dr["u_task_type"]);
-            return temp;
+            info.TwoTaskInfoId = Convert.ToString(dr["u_two_task_info_id"]);
+            info.TaskType =(Commmon.Enum.SQLTaskType) Convert.ToInt32(dr["u_task_type"]);
+            return info;
         }
     }
 }

@@ -16,11 +16,11 @@ namespace Common.ParameterClass
         /// </summary>
         public static DoubleDifficultyInfo GetBinocularFusionDifficultyInfoByDataRow(DataRow dr)
         {
-            DoubleDifficultyInfo temp = new DoubleDifficultyInfo();
-            temp.ID = System.Convert.ToInt32(dr["u_id"]);
-            temp.Difficulty_ID = System.Convert.ToInt32(dr["u_difficulty_id"]);
-            temp.Offset_Pixel = System.Convert.ToInt32(dr["u_offset_pixel"]);
-            return temp;
+            DoubleDifficultyInfo info = new DoubleDifficultyInfo();
+            info.ID = System.Convert.ToInt32(dr["u_id"]);
+            info.Difficulty_ID = System.Convert.ToInt32(dr["u_difficulty_id"]);
+            info.Offset_Pixel = System.Convert.ToInt32(dr["u_offset_pixel"]);
+            return info;
         }
     }
 }
